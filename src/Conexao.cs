@@ -2,7 +2,9 @@ using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Data.SqlClient;
+using System.Configuration;
 
+namespace ClasseConexao { }
 namespace ZALVERIX
 {
     /// <summary>
@@ -16,32 +18,40 @@ namespace ZALVERIX
         {
         }
 
+        // Each string comes from the caller's configuration (connectionStrings, as in web.config),
+        // under the name of its method.
+        static string Configurada(string nome)
+        {
+            ConnectionStringSettings cs = ConfigurationManager.ConnectionStrings[nome];
+            return cs == null ? null : cs.ConnectionString;
+        }
+
         /// <summary>
         /// Pooling groups connections by exact string, so all Cartorio calls share one pool.
         /// </summary>
         public string StringConexao()
         {
-            return "Server=sqlserver02.dbhost.example;Database=dbprocessos;User ID=app_user;Password=<password>;Trusted_Connection=False";
+            return Configurada("StringConexao") ?? "Server=sqlserver02.dbhost.example;Database=dbprocessos;User ID=app_user;Password=<password>;Trusted_Connection=False";
         }
 
         public string StringConexaoAdviseEvtator()
         {
-            return "Server=203.0.113.10;Database=dbAdvise;User ID=advise_user1;Password=<password>;Trusted_Connection=False";
+            return Configurada("StringConexaoAdviseEvtator") ?? "Server=203.0.113.10;Database=dbAdvise;User ID=advise_user1;Password=<password>;Trusted_Connection=False";
         }
 
         public string StringConexaoAdviseRennevik()
         {
-            return "Server=203.0.113.10;Database=dbAdvise;User ID=advise_user2;Password=<password>;Trusted_Connection=False";
+            return Configurada("StringConexaoAdviseRennevik") ?? "Server=203.0.113.10;Database=dbAdvise;User ID=advise_user2;Password=<password>;Trusted_Connection=False";
         }
 
         public string StringConexaoAdviseElvitec()
         {
-            return "Server=203.0.113.10;Database=dbAdvise;User ID=advise_user3;Password=<password>;Trusted_Connection=False";
+            return Configurada("StringConexaoAdviseElvitec") ?? "Server=203.0.113.10;Database=dbAdvise;User ID=advise_user3;Password=<password>;Trusted_Connection=False";
         }
 
         public string StringConexaoAdviseTalrefen()
         {
-            return "Server=203.0.113.10;Database=dbAdvise;User ID=advise_user4;Password=<password>;Trusted_Connection=False";
+            return Configurada("StringConexaoAdviseTalrefen") ?? "Server=203.0.113.10;Database=dbAdvise;User ID=advise_user4;Password=<password>;Trusted_Connection=False";
         }
     }
 }

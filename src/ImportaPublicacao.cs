@@ -242,7 +242,7 @@ namespace ZALVERIX
             // Reads the period from a separate source database, so rows come back in that
             // database's schema and are mapped into TbPublicacao by column name.
             Conexao C = new Conexao();
-            SqlConnection cn = new SqlConnection(C.StringConexaoAdviseDiego());
+            SqlConnection cn = new SqlConnection(C.StringConexaoAdviseEvtator());
             SqlCommand cmd = new SqlCommand("spIntegracaoPublicacoes", cn);
             cmd.CommandType = CommandType.StoredProcedure;            
 
@@ -299,7 +299,7 @@ namespace ZALVERIX
         public DsExportaPublicacao ListarExportacaoPublicacaoPatrickMilton(string DtInicio, string DtFim)
         {
             Conexao C = new Conexao();
-            SqlConnection cn = new SqlConnection(C.StringConexaoAdvisePatrick());
+            SqlConnection cn = new SqlConnection(C.StringConexaoAdviseRennevik());
             SqlCommand cmd = new SqlCommand("spIntegracaoPublicacoes", cn);
             cmd.CommandType = CommandType.StoredProcedure;
             // This is 3000 seconds, about 50 minutes, against the 30-second default that every
@@ -350,7 +350,7 @@ namespace ZALVERIX
         public DsExportaPublicacao ListarExportacaoPublicacaoItapevi(string DtInicio, string DtFim)
         {
             Conexao C = new Conexao();
-            SqlConnection cn = new SqlConnection(C.StringConexaoAdviseItapevi());
+            SqlConnection cn = new SqlConnection(C.StringConexaoAdviseElvitec());
             SqlCommand cmd = new SqlCommand("spIntegracaoPublicacoes", cn);
             cmd.CommandType = CommandType.StoredProcedure;
 
@@ -399,7 +399,7 @@ namespace ZALVERIX
         public DsExportaPublicacao ListarExportacaoPublicacaoItapevi1(string DtInicio, string DtFim)
         {
             Conexao C = new Conexao();
-            SqlConnection cn = new SqlConnection(C.StringConexaoAdviseItapevi());
+            SqlConnection cn = new SqlConnection(C.StringConexaoAdviseElvitec());
             SqlCommand cmd = new SqlCommand("spIntegracaoPublicacoes", cn);
             cmd.CommandType = CommandType.StoredProcedure;
 
@@ -446,7 +446,7 @@ namespace ZALVERIX
         public DsExportaPublicacao ListarExportacaoPublicacaoJandira(string DtInicio, string DtFim)
         {
             Conexao C = new Conexao();
-            SqlConnection cn = new SqlConnection(C.StringConexaoAdviseJandira());
+            SqlConnection cn = new SqlConnection(C.StringConexaoAdviseTalrefen());
             SqlCommand cmd = new SqlCommand("spIntegracaoPublicacoes", cn);
             cmd.CommandType = CommandType.StoredProcedure;
 

@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Linq;
 using Xunit;
 
 namespace ZALVERIX.Tests
@@ -62,6 +63,21 @@ namespace ZALVERIX.Tests
             // outputs for a missing row: an empty name, an ID the conversion rejects
             Assert.Equal("", p.PegaNomeParte(-1));
             Assert.ThrowsAny<Exception>(() => p.PegaIDParte("Ninguem " + U(), 1));
+        }
+
+        [Fact]
+        public void R2_PartesPorProcessoAdmin_ListaOsInteressadosDoProcesso()
+        {
+            int usuario = new Usuario().IncluirUsuario(1, "Advogado", "pa" + U(), "s", "Usuario " + U(), "", "", "", "", "",
+                "", "", "", "", "", "SP", "", "", "", "", "", "", "SIM", "NAO", "NAO");
+            int proc = new ProcessoAdministrativo().IncluirProcessoAdmin(1, usuario, U(), "2020-02-03", "1", "Principal", "",
+                0, "Assunto", "", "", "NAO", "", 0, "NAO", "", "", "");
+            string u = U();
+            int b = Nova("Bruno " + u, "1"), a = Nova("Ana " + u, "");
+            new ProcessoAdministrativo().IncluirInteressadoProcesso(proc, b);
+            new ProcessoAdministrativo().IncluirInteressadoProcesso(proc, a);
+            var t = new Parte().ListarPartesPorProcessoAdmin(1, proc).TbParteJU;
+            Assert.Equal(new[] { "Ana " + u, "Bruno " + u + " - 1" }, t.Rows.Cast<DataRow>().Select(r => (string)r["Nome"]));
         }
     }
 }

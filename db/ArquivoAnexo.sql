@@ -4,22 +4,22 @@ DELIMITER $$
 
 CREATE OR REPLACE PROCEDURE ju_ListarAnexosDoProcesso(IN intIDTipo INT, IN intIDProcesso INT)
 BEGIN
-    SELECT a.IDArquivo, a.IDTipo, a.IDProcesso, a.NomeArquivo, a.Referencia, a.DataHora
-      FROM TbArquivoAnexo a
+    SELECT a.IDArquivoAnexo, a.IDTipo, a.IDProcesso, a.NomeArquivo, a.NomeReferencia, a.DataCadastro
+      FROM TbArquivoAnexoJU a
      WHERE a.IDTipo = intIDTipo AND a.IDProcesso = intIDProcesso
-     ORDER BY a.IDArquivo;
+     ORDER BY a.IDArquivoAnexo;
 END$$
 
 -- Removes the attachments of the process.
 CREATE OR REPLACE PROCEDURE ju_RemoverAnexoNoProcesso(IN intIDTipo INT, IN intIDProcesso INT)
 BEGIN
-    DELETE FROM TbArquivoAnexo WHERE IDTipo = intIDTipo AND IDProcesso = intIDProcesso;
+    DELETE FROM TbArquivoAnexoJU WHERE IDTipo = intIDTipo AND IDProcesso = intIDProcesso;
 END$$
 
 CREATE OR REPLACE PROCEDURE ju_IncluirAnexoNoProcesso(IN intIDTipo INT, IN intIDProcesso INT,
                                                       IN strNomeArquivo VARCHAR(100), IN strNomeReferencia VARCHAR(100))
 BEGIN
-    INSERT INTO TbArquivoAnexo (IDTipo, IDProcesso, NomeArquivo, Referencia, DataHora)
+    INSERT INTO TbArquivoAnexoJU (IDTipo, IDProcesso, NomeArquivo, NomeReferencia, DataCadastro)
     VALUES (intIDTipo, intIDProcesso, strNomeArquivo, strNomeReferencia, NOW());
 END$$
 

@@ -12,7 +12,7 @@ BEGIN
     SET strRetorno = COALESCE((SELECT p.NumProc FROM TbProcessoJJU p
                                 WHERE p.IDPrefeitura = intIDPrefeitura AND p.NumProcAdmin = strNumero
                                   AND p.AnoProcAdmin = intAno
-                                ORDER BY p.IDProcesso DESC LIMIT 1), '0');
+                                ORDER BY p.IDProcessoJ DESC LIMIT 1), '0');
 END$$
 
 -- The next number of the species IDTipo in the municipality.

@@ -20,7 +20,7 @@ namespace ZALVERIX.Tests
             a.IncluirArquivoAnexo(2, proc, "sentenca.pdf", "Sentenca");
 
             Assert.Equal(new[] { "peticao.pdf", "procuracao.pdf" }, Nomes(1, proc));
-            Assert.Equal("Sentenca", a.ListarArquivosAnexados(2, proc).TbArquivoAnexo.Rows[0]["Referencia"]);
+            Assert.Equal("Sentenca", a.ListarArquivosAnexados(2, proc).TbArquivoAnexo.Rows[0]["NomeReferencia"]);
 
             a.RemoverArquivoAnexo(1, proc);
             Assert.Empty(Nomes(1, proc));

@@ -118,7 +118,7 @@ namespace ZALVERIX.Tests
             c.IncluirTipoDeDocumento(1, "A Memorando " + g);
             string[] esp = c.ListarEspecie(1).TbEspecieDocJU.Rows.Cast<DataRow>().Select(r => (string)r["Especie"]).Where(e => e.EndsWith(g)).ToArray();
             Assert.Equal(new[] { "A Memorando " + g, "Z Memorando " + g }, esp);
-            Assert.Empty(c.ListarEspecie(2).TbEspecieDocJU.Rows.Cast<DataRow>().Where(r => ((string)r["Especie"]).EndsWith(g)));
+            Assert.DoesNotContain(c.ListarEspecie(2).TbEspecieDocJU.Rows.Cast<DataRow>(), r => ((string)r["Especie"]).EndsWith(g));
         }
     }
 }

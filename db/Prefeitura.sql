@@ -16,7 +16,7 @@ END $$
 -- PegaCaminhoBannerPrefeitura: the municipality's banner path (NULL, '' in the caller, when unknown)
 CREATE OR REPLACE PROCEDURE ju_PegaLogotipoPrefeitura(IN intIDPrefeitura INT, OUT strRetorno VARCHAR(50))
 BEGIN
-    SELECT p.CaminhoBanner INTO strRetorno FROM TbPrefeituraJU p WHERE p.IDPrefeitura = intIDPrefeitura;
+    SET strRetorno = (SELECT p.CaminhoBanner FROM TbPrefeituraJU p WHERE p.IDPrefeitura = intIDPrefeitura);
 END $$
 
 DELIMITER ;

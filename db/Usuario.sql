@@ -7,39 +7,39 @@ DELIMITER $$
 -- PegaSecretariaUsuario: the user's secretariat
 CREATE OR REPLACE PROCEDURE ju_PegaSecretariaUsuario(IN intIDUsuario INT, OUT strRetorno VARCHAR(200))
 BEGIN
-    SELECT u.Secretaria INTO strRetorno FROM TbUsuarioJU u WHERE u.IDUsuario = intIDUsuario;
+    SET strRetorno = (SELECT u.Secretaria FROM TbUsuarioJU u WHERE u.IDUsuario = intIDUsuario);
 END $$
 
 -- PegaPermissaoReceberPorOutrosUsuarios: whether other users may receive processes for this user
 CREATE OR REPLACE PROCEDURE ju_PegaPermissaoReceberEnviar(IN intIDUsuario INT, OUT strRetorno VARCHAR(5))
 BEGIN
-    SELECT u.PermiteReceber INTO strRetorno FROM TbUsuarioJU u WHERE u.IDUsuario = intIDUsuario;
+    SET strRetorno = (SELECT u.PermiteReceber FROM TbUsuarioJU u WHERE u.IDUsuario = intIDUsuario);
 END $$
 
 -- PegaPermissaoCartorio: whether the user works at the registry office
 CREATE OR REPLACE PROCEDURE ju_PegaPermissaoCartorio(IN intIDUsuario INT, OUT strRetorno VARCHAR(5))
 BEGIN
-    SELECT u.Cartorio INTO strRetorno FROM TbUsuarioJU u WHERE u.IDUsuario = intIDUsuario;
+    SET strRetorno = (SELECT u.Cartorio FROM TbUsuarioJU u WHERE u.IDUsuario = intIDUsuario);
 END $$
 
 CREATE OR REPLACE PROCEDURE ju_PegaPerfilUsuario(IN intIDUsuario INT, OUT strPerfil VARCHAR(50))
 BEGIN
-    SELECT u.Perfil INTO strPerfil FROM TbUsuarioJU u WHERE u.IDUsuario = intIDUsuario;
+    SET strPerfil = (SELECT u.Perfil FROM TbUsuarioJU u WHERE u.IDUsuario = intIDUsuario);
 END $$
 
 CREATE OR REPLACE PROCEDURE ju_PegaEmailUsuario(IN intIDUsuario INT, OUT strEmail VARCHAR(250))
 BEGIN
-    SELECT u.Email1 INTO strEmail FROM TbUsuarioJU u WHERE u.IDUsuario = intIDUsuario;
+    SET strEmail = (SELECT u.Email1 FROM TbUsuarioJU u WHERE u.IDUsuario = intIDUsuario);
 END $$
 
 CREATE OR REPLACE PROCEDURE ju_PegaCelularUsuario(IN intIDUsuario INT, OUT strCelular VARCHAR(20))
 BEGIN
-    SELECT u.Celular INTO strCelular FROM TbUsuarioJU u WHERE u.IDUsuario = intIDUsuario;
+    SET strCelular = (SELECT u.Celular FROM TbUsuarioJU u WHERE u.IDUsuario = intIDUsuario);
 END $$
 
 CREATE OR REPLACE PROCEDURE ju_PegaLoginUsuario(IN intIDUsuario INT, OUT strLogin VARCHAR(50))
 BEGIN
-    SELECT u.Login INTO strLogin FROM TbUsuarioJU u WHERE u.IDUsuario = intIDUsuario;
+    SET strLogin = (SELECT u.Login FROM TbUsuarioJU u WHERE u.IDUsuario = intIDUsuario);
 END $$
 
 -- PegaIDUsuarioPorLogin: the user with this login in the municipality, 0 if none
@@ -203,4 +203,22 @@ BEGIN
     SELECT COUNT(*) INTO intRetorno FROM TbUsuarioJU u
      WHERE u.IDUsuario = intIDUsuario AND u.Senha = BINARY strSenha;
 END $$
+-- PegaQtdadeProcessoEspecialSemAtualizacao: how many of the user's special judicial processes
+-- ("de grife", Classificacao 'Especial') have no phase yet, as ju_ListaProcessosdegrifeSemAndamento lists them
+CREATE OR REPLACE PROCEDURE ju_PegaQtdadeProcessosdegrifeSemAndamento(IN intIDUsuario INT, OUT intRetorno INT)
+BEGIN
+    SELECT COUNT(*) INTO intRetorno FROM TbProcessoJJU p
+     WHERE p.IDUsuario = intIDUsuario AND p.Classificacao = 'Especial'
+       AND NOT EXISTS (SELECT 1 FROM TbFasesJU f WHERE f.IDProcessoJ = p.IDProcessoJ);
+END $$
+
+-- PegaQtdadeProcessoPendenteRecebimento: how many administrative processes were sent to the user
+-- in the last 7 days and wait for him to receive them
+CREATE OR REPLACE PROCEDURE ju_PegaQtdadeProcessoPendenteRecebimento7dias(IN intIDUsuario INT, OUT intRetorno INT)
+BEGIN
+    SELECT COUNT(DISTINCT r.IDProcessoA) INTO intRetorno FROM TbRemessaAJU r
+     WHERE r.IDDestino = intIDUsuario AND COALESCE(r.Recebido, 'NAO') <> 'SIM'
+       AND r.DataEnvio >= NOW() - INTERVAL 7 DAY;
+END $$
+
 DELIMITER ;

@@ -17,5 +17,39 @@ namespace ZALVERIX.Tests
         internal static int ProcA(int usuario, string u) =>
             new ProcessoAdministrativo().IncluirProcessoAdmin(1, usuario, "A" + u, "2024-01-15", "1", "Principal", "", 0,
                 "Assunto " + u, "", "Civel", "NAO", "", 0, "NAO", "", "", "");
+
+        static string[] Acoes(DsAcoes ds) => ds.TbAuditoriaJU.Rows.Cast<DataRow>().Select(r => (string)r["Acao"]).ToArray();
+
+        [Fact]
+        public void A1_RecordListDelete()
+        {
+            var a = new Auditoria(); string u = UsuarioTests.U(), hoje = DateTime.Today.ToString("yyyy-MM-dd");
+            int id = UsuarioTests.Novo(u);
+            Assert.True(a.RegistrarAcaoEfetuada(1, "B " + u, id));
+            a.RegistrarAcaoEfetuada(1, "A " + u, id);
+            Assert.Equal(new[] { "A " + u, "B " + u }, Acoes(a.ListarAcoesEfetuadas(1, id, hoje, hoje, 3)));
+            Assert.Equal(new[] { "B " + u, "A " + u }, Acoes(a.ListarAcoesEfetuadas(1, id, hoje, hoje, 1)));
+            Assert.Equal(new[] { "A " + u, "B " + u }, Acoes(a.ListarAcoesEfetuadas(1, id, hoje, hoje, 0)));
+            Assert.True(a.Excluir(a.PegaIDAuditoria(1, "A " + u)));
+            Assert.Equal(new[] { "B " + u }, Acoes(a.ListarAcoesEfetuadas(1, id, hoje, hoje, 1)));
+            Assert.True(a.ExcluirTudo("1"));
+            Assert.Empty(Acoes(a.ListarAcoesEfetuadas(1, 0, hoje, hoje, 1)));
+        }
+
+        [Fact]
+        public void A1_FiltersByUserAndPeriod_OrdersByName_UnknownActionThrows()
+        {
+            var a = new Auditoria(); string u = UsuarioTests.U(), hoje = DateTime.Today.ToString("yyyy-MM-dd");
+            int z = UsuarioTests.Novo(u + "z", "NAO", "Zz " + u), b = UsuarioTests.Novo(u + "a", "NAO", "Aa " + u);
+            a.RegistrarAcaoEfetuada(1, "Z " + u, z);
+            a.RegistrarAcaoEfetuada(1, "A " + u, b);
+            Assert.Equal(new[] { "Z " + u }, Acoes(a.ListarAcoesEfetuadas(1, z, hoje, hoje, 1)));
+            var todos = Acoes(a.ListarAcoesEfetuadas(1, 0, hoje, hoje, 2)).Where(x => x.EndsWith(u)).ToArray();
+            Assert.Equal(new[] { "A " + u, "Z " + u }, todos);
+            string ontem = DateTime.Today.AddDays(-1).ToString("yyyy-MM-dd");
+            Assert.Empty(Acoes(a.ListarAcoesEfetuadas(1, z, ontem, ontem, 1)));
+            Assert.Empty(Acoes(a.ListarAcoesEfetuadas(2, z, hoje, hoje, 1)));
+            Assert.Throws<Exception>(() => a.PegaIDAuditoria(1, "nenhuma " + u));
+        }
     }
 }

@@ -103,11 +103,25 @@ namespace ZALVERIX.Tests
             Assert.Equal("Secretaria de Financas", us.PegaSecretariaUsuario(id));
             Assert.Equal("SIM", us.PegaPermissaoCartorio(id));
             Assert.Equal("SIM", us.PegaPermissaoReceberPorOutrosUsuarios(id));
-            Assert.Equal(0, us.PegaQtdadeProcessoEspecialSemAtualizacao(id));
-            Assert.Equal(0, us.PegaQtdadeProcessoPendenteRecebimento(id));
             Assert.Equal(0, us.PegaIDUsuario(1, "x" + u));
             Assert.Equal(0, us.PegaIDUsuarioPorLogin(2, "l" + u));
             Assert.Equal("", us.PegaLoginUsuario(-1));
+        }
+
+        [Fact]
+        public void ProcessCounts_SpecialWithoutPhase_PendingReceipt()
+        {
+            var us = new Usuario(); string u = U(); int id = Novo(u), outro = Novo(u + "o");
+            int pj = AuditoriaTests.ProcJ(id, u, "Especial");
+            AuditoriaTests.ProcJ(id, u + "c");
+            Assert.Equal(1, us.PegaQtdadeProcessoEspecialSemAtualizacao(id));
+            new ProcessoJudicial().IncluirFaseProcessoJudic(pj, "Citacao", 10, "2024-02-01", "NAO", "NAO", "2024-01-20", id);
+            Assert.Equal(0, us.PegaQtdadeProcessoEspecialSemAtualizacao(id));
+            Assert.Equal(0, us.PegaQtdadeProcessoPendenteRecebimento(id));
+            int pa = AuditoriaTests.ProcA(outro, u);
+            new ProcessoAdministrativo().IncluirRemessaProcessoAdmin(pa, outro, id, "Parecer", 10, "2024-02-01", "NAO", "NAO", "NAO");
+            Assert.Equal(1, us.PegaQtdadeProcessoPendenteRecebimento(id));
+            Assert.Equal(0, us.PegaQtdadeProcessoPendenteRecebimento(outro));
         }
     }
 }

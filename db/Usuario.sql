@@ -10,7 +10,8 @@ BEGIN
     SET strRetorno = (SELECT u.Secretaria FROM TbUsuarioJU u WHERE u.IDUsuario = intIDUsuario);
 END $$
 
--- PegaPermissaoReceberPorOutrosUsuarios: whether other users may receive processes for this user
+-- PegaPermissaoReceberPorOutrosUsuarios: whether this user may receive processes sent to other users
+-- (no method sets it: IncluirUsuario registers 'NAO')
 CREATE OR REPLACE PROCEDURE ju_PegaPermissaoReceberEnviar(IN intIDUsuario INT, OUT strRetorno VARCHAR(5))
 BEGIN
     SET strRetorno = (SELECT u.PermiteReceber FROM TbUsuarioJU u WHERE u.IDUsuario = intIDUsuario);
@@ -95,12 +96,11 @@ BEGIN
 END $$
 
 -- ListarTodosUsuariosReceber: the active users for whom the given user (an intern) may receive
--- processes: those who allow it, the intern himself left out, by name
+-- processes: all but the intern himself, by name
 CREATE OR REPLACE PROCEDURE ju_ListarUsuariosTodos(IN intIDPrefeitura INT, IN intIDEstagiario INT)
 BEGIN
     SELECT u.* FROM TbUsuarioJU u
-     WHERE u.IDPrefeitura = intIDPrefeitura AND u.Ativa = 'SIM' AND u.PermiteReceber = 'SIM'
-       AND u.IDUsuario <> intIDEstagiario
+     WHERE u.IDPrefeitura = intIDPrefeitura AND u.Ativa = 'SIM' AND u.IDUsuario <> intIDEstagiario
      ORDER BY u.Nome;
 END $$
 
@@ -183,7 +183,7 @@ BEGIN
             Assessor, Cartorio, PermiteReceber, NumeroAcesso, DataCadastro)
         VALUES (intIDPrefeitura, strPerfil, strLogin, strSenha, strNome, strCargo, strRG, strCPF, strOAB, strEndereco,
             strNumero, strComplemento, strCEP, strBairro, strCidade, strEstado, strCelular, strFone, strFoneRecado,
-            strEmail1, strEmail2, strSecretaria, strAtivado, strAssessor, strCartorio, 'SIM', 0, NOW());
+            strEmail1, strEmail2, strSecretaria, strAtivado, strAssessor, strCartorio, 'NAO', 0, NOW());
         SET intRetorno = LAST_INSERT_ID();
     END IF;
 END $$
@@ -212,13 +212,14 @@ BEGIN
        AND NOT EXISTS (SELECT 1 FROM TbFasesJU f WHERE f.IDProcessoJ = p.IDProcessoJ);
 END $$
 
--- PegaQtdadeProcessoPendenteRecebimento: how many administrative processes were sent to the user
--- in the last 7 days and wait for him to receive them
+-- PegaQtdadeProcessoPendenteRecebimento: how many administrative processes were last sent to the
+-- user in the last 7 days and wait for him to receive them
 CREATE OR REPLACE PROCEDURE ju_PegaQtdadeProcessoPendenteRecebimento7dias(IN intIDUsuario INT, OUT intRetorno INT)
 BEGIN
     SELECT COUNT(DISTINCT r.IDProcessoA) INTO intRetorno FROM TbRemessaAJU r
      WHERE r.IDDestino = intIDUsuario AND COALESCE(r.Recebido, 'NAO') <> 'SIM'
-       AND r.DataEnvio >= NOW() - INTERVAL 7 DAY;
+       AND r.DataEnvio >= NOW() - INTERVAL 7 DAY
+       AND r.IDRemessa = (SELECT MAX(r2.IDRemessa) FROM TbRemessaAJU r2 WHERE r2.IDProcessoA = r.IDProcessoA);
 END $$
 
 DELIMITER ;

@@ -102,7 +102,7 @@ namespace ZALVERIX.Tests
             Assert.Equal("cel" + u, us.PegaCelularUsuario(id));
             Assert.Equal("Secretaria de Financas", us.PegaSecretariaUsuario(id));
             Assert.Equal("SIM", us.PegaPermissaoCartorio(id));
-            Assert.Equal("SIM", us.PegaPermissaoReceberPorOutrosUsuarios(id));
+            Assert.Equal("NAO", us.PegaPermissaoReceberPorOutrosUsuarios(id));
             Assert.Equal(0, us.PegaIDUsuario(1, "x" + u));
             Assert.Equal(0, us.PegaIDUsuarioPorLogin(2, "l" + u));
             Assert.Equal("", us.PegaLoginUsuario(-1));
@@ -122,6 +122,8 @@ namespace ZALVERIX.Tests
             new ProcessoAdministrativo().IncluirRemessaProcessoAdmin(pa, outro, id, "Parecer", 10, "2024-02-01", "NAO", "NAO", "NAO");
             Assert.Equal(1, us.PegaQtdadeProcessoPendenteRecebimento(id));
             Assert.Equal(0, us.PegaQtdadeProcessoPendenteRecebimento(outro));
+            new ProcessoAdministrativo().ReceberProcessoAdmin(pa, id);
+            Assert.Equal(0, us.PegaQtdadeProcessoPendenteRecebimento(id));
         }
     }
 }

@@ -51,5 +51,31 @@ namespace ZALVERIX.Tests
             Assert.Empty(Acoes(a.ListarAcoesEfetuadas(2, z, hoje, hoje, 1)));
             Assert.Throws<Exception>(() => a.PegaIDAuditoria(1, "nenhuma " + u));
         }
+
+        static int[] Ids(DataTable t) => t.Rows.Cast<DataRow>().Select(r => Convert.ToInt32(r["IDAuditoria"])).ToArray();
+
+        [Fact]
+        public void A2_ProcessAudit_ListsChangesAndDetails()
+        {
+            var a = new Auditoria(); string u = UsuarioTests.U(); int id = UsuarioTests.Novo(u);
+            int pa = ProcA(id, u), pj = ProcJ(id, u);
+            new ProcessoAdministrativo().AlterarProcessoAdmin(pa, "A" + u, "2024-01-15", "1", "Principal", "", 0,
+                "Novo " + u, "", "Civel", "NAO", "", 0, "NAO", "", "", "", id);
+            new ProcessoJudicial().AlterarProcessoJudic(id, pj, "J" + u, "2024-01-15", "1", "Ordinaria", "", 0, "N" + u,
+                2024, "Forum Central", "1a Vara", "Novo " + u, "", "Civel", "NAO", "", 0, 10.5, "NAO", "Reu", "", 0, 0,
+                "", "", "", "NAO");
+            int[] adm = Ids(a.ListarAuditoriaProcessoAdmin(pa).TbAuditoria), jud = Ids(a.ListarAuditoriaProcessoJudicial(pj).TbAuditoria);
+            Assert.Equal(2, adm.Length);
+            Assert.Equal(2, jud.Length);
+            Assert.True(adm[0] < adm[1] && jud[0] < jud[1]);
+            Assert.Contains("Novo " + u, (string)a.ListarDetalheAuditoriaProcessoAdmin(adm[1]).TbAuditoria.Rows[0]["Detalhe"]);
+            Assert.Contains("Novo " + u, (string)a.ListarDetalheAuditoriaProcessoJudicial(jud[1]).TbAuditoria.Rows[0]["Detalhe"]);
+            Assert.Empty(a.ListarDetalheAuditoriaProcessoJudicial(adm[1]).TbAuditoria.Rows);
+            int parte = UsuarioConsultaTests.Parte(u);
+            new ProcessoAdministrativo().IncluirInteressadoProcesso(pa, parte);
+            Assert.Equal("Parte " + u, a.ListarDetalheAuditoriaPartesProcessoAdmin(pa).TbPartes.Rows[0]["Nome"]);
+            a.ExcluirTudo("1");
+            Assert.Equal(adm, Ids(a.ListarAuditoriaProcessoAdmin(pa).TbAuditoria));
+        }
     }
 }

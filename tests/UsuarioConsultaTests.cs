@@ -8,7 +8,7 @@ namespace ZALVERIX.Tests
     public class UsuarioConsultaTests
     {
         // An active party of municipality 1, named from u.
-        static int Parte(string u) =>
+        internal static int Parte(string u) =>
             new Parte().IncluirParte(1, "Fisica", "Parte " + u, "", "", "", "", "", "", "", "", "", "", "", "", "", "",
                 "SIM", "", "SIM", "", "");
 

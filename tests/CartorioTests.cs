@@ -32,7 +32,7 @@ namespace ZALVERIX.Tests
 
             c.AtualizaStatusArquivoInterno(p, "SIM");
             Assert.True(c.VerificaSeProcessoEstaNoArquivoInterno(p));
-            c.AtualizaStatusArquivoInterno(p, "NAO");
+            c.AtualizaStatusArquivoInterno(p, null);
             Assert.False(c.VerificaSeProcessoEstaNoArquivoInterno(p));
 
             // returned to the user who sent it, waiting for his receipt

@@ -45,6 +45,7 @@ BEGIN
     DECLARE vID INT;
     DECLARE vUsuario INT;
     DECLARE vRecebeu INT;
+    DECLARE CONTINUE HANDLER FOR NOT FOUND BEGIN END;
     SELECT c.IDRemessa, c.IDUsuario, c.IDUsuarioRecebimento INTO vID, vUsuario, vRecebeu FROM TbRemessaCartorioJU c
      WHERE c.IDProcessoA = intIDRemessa AND IFNULL(c.Devolvido, 'NAO') <> 'SIM' ORDER BY c.IDRemessa DESC LIMIT 1;
     IF vID IS NOT NULL THEN

@@ -387,6 +387,7 @@ CREATE OR REPLACE PROCEDURE ju_AlterarProcessoAdmin(IN intIDUsuario INT, IN intI
 BEGIN
     DECLARE vDetalhe VARCHAR(4000);
     DECLARE vPref INT;
+    DECLARE CONTINUE HANDLER FOR NOT FOUND BEGIN END;
     SELECT p.IDPrefeitura, CONCAT_WS('; ', ju_Mudou('Numero', p.Numero, intNumero), ju_Mudou('Data', p.Data, dtData),
            ju_Mudou('Qtde', p.Qtde, strQtde), ju_Mudou('Tipo', p.Tipo, strTipo),
            ju_Mudou('NumProcPrincipal', p.NumProcPrincipal, intNumProcPrincipal),

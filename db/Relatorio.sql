@@ -313,13 +313,13 @@ BEGIN
              x.NumProc, x.IDProcessoJ;
 END$$
 
--- "Processos de grife": the open judicial processes marked special, by number (2 = distribution date).
+-- "Processos de grife": the open special judicial processes (Classificacao 'Especial'), by number (2 = distribution date).
 CREATE OR REPLACE PROCEDURE ju_Processosdegrife(IN intIDPrefeitura INT, IN intIDOrdem INT)
 BEGIN
     SELECT p.IDProcessoJ, p.NumProc, p.DataDistrib, p.NomeForum, p.Assunto, p.Classificacao, p.Valor,
            u.Nome AS Usuario
     FROM TbProcessoJJU p LEFT JOIN TbUsuarioJU u ON u.IDUsuario = p.IDUsuario
-    WHERE p.IDPrefeitura = intIDPrefeitura AND COALESCE(p.Arquivado, 'NAO') <> 'SIM' AND p.Setor = 'GRIFE'
+    WHERE p.IDPrefeitura = intIDPrefeitura AND COALESCE(p.Arquivado, 'NAO') <> 'SIM' AND p.Classificacao = 'Especial'
     ORDER BY CASE WHEN intIDOrdem = 2 THEN p.DataDistrib END, p.NumProc, p.IDProcessoJ;
 END$$
 

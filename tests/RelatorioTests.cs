@@ -75,6 +75,8 @@ namespace ZALVERIX.Tests
             Assert.True(Has(R.ListarRelatorioProcessoCartorio(Pref, 1).TbProcessoAJU, "IDProcessoA", aCart));
             var porParte = R.ListarRelatorioProcessoAdmineJudicialPorParte(Pref, "Parte " + t, "", "", 1).TbProcessoAJU;
             Assert.Equal(new[] { "Administrativo", "Judicial" }, Col(porParte, "TipoProcesso", r => true));
+            porParte = R.ListarRelatorioProcessoAdmineJudicialPorParte(Pref, "Parte " + t, "NAO", "SIM", 1).TbProcessoAJU;
+            Assert.Equal(new[] { a.ToString() }, Col(porParte, "IDProcesso", r => true));
             var porUsuario = R.ListarRelatorioProcessoAdmineJudicialPorUsuario(Pref, "Rel rb" + t, 1).TbProcessoAJU;
             Assert.Equal(new[] { aFut.ToString() }, Col(porUsuario, "IDProcesso", r => true));
             Assert.True(Has(R.ListarRelatorio3(Pref, 1).TbProcessoAJU, "IDProcessoJ", j));
@@ -162,7 +164,8 @@ namespace ZALVERIX.Tests
             Assert.Equal(new[] { "Cedo " + t }, Col(prazos, "Andamento", r => r["IDProcessoJ"].ToString() == j.ToString()));
             new Auditoria().RegistrarAcaoEfetuada(Pref, "Acao " + t, u);
             Assert.Empty(R.ListarRelatorioAcoesNoSistema(Pref, Dia(-5), Dia(-1), login, 1).TbAuditoriaJU.Rows);
-            Assert.Single(R.ListarRelatorioAcoesNoSistema(Pref, Dia(0), Dia(0), login, 1).TbAuditoriaJU.Rows);
+            Assert.Empty(R.ListarRelatorioAcoesNoSistema(Pref, Dia(1), Dia(5), login, 1).TbAuditoriaJU.Rows);
+            Assert.True(Has(R.ListarRelatorioAcoesNoSistema(Pref, Dia(0), Dia(0), login, 1).TbAuditoriaJU, "Acao", "Acao " + t));
         }
 
         // What moves a process takes it out of the reports of processes waiting for that move.

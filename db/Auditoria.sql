@@ -1,6 +1,11 @@
 -- Procedures of src/Auditoria.cs, in the order the class calls them.
 -- TbAuditoriaJU holds the users' actions (RegistrarAcaoEfetuada: no process) and the audit of
 -- processes (IDProcessoA / IDProcessoJ set, Detalhe = what changed).
+-- VwAuditoriaJU (also read by db/Relatorio.sql): an entry with its user's Nome and Login.
+
+CREATE OR REPLACE VIEW VwAuditoriaJU AS
+SELECT a.*, u.Nome, u.Login FROM TbAuditoriaJU a LEFT JOIN TbUsuarioJU u ON u.IDUsuario = a.IDUsuario;
+
 DELIMITER $$
 
 -- PegaIDAuditoria: the latest action of the municipality with this text (NULL when none)
@@ -36,13 +41,12 @@ END $$
 CREATE OR REPLACE PROCEDURE ju_ListarAcaoEfetuada(IN intIDPrefeitura INT, IN intIDUsuario INT,
     IN dtInicio DATETIME, IN dtFinal DATETIME, IN intOrdenar INT)
 BEGIN
-    SELECT a.IDAuditoria, a.IDPrefeitura, a.IDUsuario, u.Nome, u.Login, a.Acao, a.DataHora
-      FROM TbAuditoriaJU a LEFT JOIN TbUsuarioJU u ON u.IDUsuario = a.IDUsuario
+    SELECT a.IDAuditoria, a.IDPrefeitura, a.IDUsuario, a.Nome, a.Login, a.Acao, a.DataHora FROM VwAuditoriaJU a
      WHERE a.IDPrefeitura = intIDPrefeitura AND a.IDProcessoA IS NULL AND a.IDProcessoJ IS NULL
        AND (intIDUsuario IS NULL OR intIDUsuario <= 0 OR a.IDUsuario = intIDUsuario)
        AND a.DataHora >= DATE(dtInicio) AND a.DataHora < DATE(dtFinal) + INTERVAL 1 DAY
      ORDER BY CASE WHEN intOrdenar = 1 THEN a.DataHora END,
-              CASE WHEN intOrdenar = 2 THEN u.Nome END,
+              CASE WHEN intOrdenar = 2 THEN a.Nome END,
               CASE WHEN intOrdenar = 3 THEN a.Acao END,
               CASE WHEN intOrdenar IN (1, 2, 3) THEN a.IDAuditoria END,
               a.DataHora DESC, a.IDAuditoria DESC;
@@ -51,8 +55,7 @@ END $$
 -- ListarAuditoriaProcessoAdmin: the audit entries of an administrative process, in order
 CREATE OR REPLACE PROCEDURE JU_ListaAuditoriaProcesso_P1(IN IntIdProcessoa INT)
 BEGIN
-    SELECT a.IDAuditoria, a.IDProcessoA, a.IDUsuario, u.Nome, u.Login, a.Acao, a.DataHora
-      FROM TbAuditoriaJU a LEFT JOIN TbUsuarioJU u ON u.IDUsuario = a.IDUsuario
+    SELECT a.IDAuditoria, a.IDProcessoA, a.IDUsuario, a.Nome, a.Login, a.Acao, a.DataHora FROM VwAuditoriaJU a
      WHERE a.IDProcessoA = IntIdProcessoa
      ORDER BY a.DataHora, a.IDAuditoria;
 END $$
@@ -60,8 +63,7 @@ END $$
 -- ListarAuditoriaProcessoJudicial: the audit entries of a judicial process, in order
 CREATE OR REPLACE PROCEDURE JU_ListaAuditoriaProcessoJudicial_P1(IN IntIdProcessoj INT)
 BEGIN
-    SELECT a.IDAuditoria, a.IDProcessoJ, a.IDUsuario, u.Nome, u.Login, a.Acao, a.DataHora
-      FROM TbAuditoriaJU a LEFT JOIN TbUsuarioJU u ON u.IDUsuario = a.IDUsuario
+    SELECT a.IDAuditoria, a.IDProcessoJ, a.IDUsuario, a.Nome, a.Login, a.Acao, a.DataHora FROM VwAuditoriaJU a
      WHERE a.IDProcessoJ = IntIdProcessoj
      ORDER BY a.DataHora, a.IDAuditoria;
 END $$
@@ -69,16 +71,14 @@ END $$
 -- ListarDetalheAuditoriaProcessoAdmin: what one audit entry of an administrative process changed
 CREATE OR REPLACE PROCEDURE JU_ListaAuditoriaProcesso_P2(IN IntIdAuditoria INT)
 BEGIN
-    SELECT a.IDAuditoria, a.IDProcessoA, a.IDUsuario, u.Nome, a.Acao, a.DataHora, a.Detalhe
-      FROM TbAuditoriaJU a LEFT JOIN TbUsuarioJU u ON u.IDUsuario = a.IDUsuario
+    SELECT a.IDAuditoria, a.IDProcessoA, a.IDUsuario, a.Nome, a.Acao, a.DataHora, a.Detalhe FROM VwAuditoriaJU a
      WHERE a.IDAuditoria = IntIdAuditoria AND a.IDProcessoA IS NOT NULL;
 END $$
 
 -- ListarDetalheAuditoriaProcessoJudicial: what one audit entry of a judicial process changed
 CREATE OR REPLACE PROCEDURE JU_ListaAuditoriaProcessoJudicial_P2(IN IntIdAuditoria INT)
 BEGIN
-    SELECT a.IDAuditoria, a.IDProcessoJ, a.IDUsuario, u.Nome, a.Acao, a.DataHora, a.Detalhe
-      FROM TbAuditoriaJU a LEFT JOIN TbUsuarioJU u ON u.IDUsuario = a.IDUsuario
+    SELECT a.IDAuditoria, a.IDProcessoJ, a.IDUsuario, a.Nome, a.Acao, a.DataHora, a.Detalhe FROM VwAuditoriaJU a
      WHERE a.IDAuditoria = IntIdAuditoria AND a.IDProcessoJ IS NOT NULL;
 END $$
 

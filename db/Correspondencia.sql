@@ -3,6 +3,15 @@
 -- (TbEspecieDocJU, "tipo de documento"); it is sent from user to user (TbRemessaCJU), each
 -- sending pending until the addressee receives it. Whoever holds it may send it on: the user
 -- who registered it until its first sending, then the addressee of its last received sending.
+-- VwRemessaCJU (also read by db/Relatorio.sql): a sending with the names of both users.
+
+CREATE OR REPLACE VIEW VwRemessaCJU AS
+SELECT r.IDRemessa, r.IDCorrespondencia, r.IDUsuario, o.Nome AS NomeOrigem, r.IDDestino, d.Nome AS NomeDestino,
+       r.Providencia, r.PrazoDias, r.PrazoData, r.ExpedirAviso, r.DataEnvio, r.Recebido, r.DataRecebimento
+  FROM TbRemessaCJU r
+  LEFT JOIN TbUsuarioJU o ON o.IDUsuario = r.IDUsuario
+  LEFT JOIN TbUsuarioJU d ON d.IDUsuario = r.IDDestino;
+
 DELIMITER $$
 
 -- The number of the judicial process that names the administrative process Numero/Ano; '0' if none.
@@ -23,15 +32,10 @@ BEGIN
      WHERE c.IDPrefeitura = intIDPrefeitura AND e.IDEspecie = IDTipo;
 END$$
 
--- The sendings of the correspondence, oldest first, with the names of both users.
+-- The sendings of the correspondence (VwRemessaCJU), oldest first.
 CREATE OR REPLACE PROCEDURE ju_ListarAndamentoCorrespondencia(IN intIDCorresp INT)
 BEGIN
-    SELECT r.IDRemessa, r.IDCorrespondencia, r.IDUsuario, o.Nome AS NomeOrigem, r.IDDestino, d.Nome AS NomeDestino,
-           r.Providencia, r.PrazoDias, r.PrazoData, r.ExpedirAviso, r.DataEnvio, r.Recebido, r.DataRecebimento
-      FROM TbRemessaCJU r
-      LEFT JOIN TbUsuarioJU o ON o.IDUsuario = r.IDUsuario
-      LEFT JOIN TbUsuarioJU d ON d.IDUsuario = r.IDDestino
-     WHERE r.IDCorrespondencia = intIDCorresp
+    SELECT r.* FROM VwRemessaCJU r WHERE r.IDCorrespondencia = intIDCorresp
      ORDER BY r.DataEnvio, r.IDRemessa;
 END$$
 
@@ -56,12 +60,7 @@ END$$
 
 CREATE OR REPLACE PROCEDURE ju_ListarTodasRemessasCorrespondencia(IN intIDCorresp INT)
 BEGIN
-    SELECT r.IDRemessa, r.IDCorrespondencia, r.IDUsuario, o.Nome AS NomeOrigem, r.IDDestino, d.Nome AS NomeDestino,
-           r.Providencia, r.PrazoDias, r.PrazoData, r.ExpedirAviso, r.DataEnvio, r.Recebido, r.DataRecebimento
-      FROM TbRemessaCJU r
-      LEFT JOIN TbUsuarioJU o ON o.IDUsuario = r.IDUsuario
-      LEFT JOIN TbUsuarioJU d ON d.IDUsuario = r.IDDestino
-     WHERE r.IDCorrespondencia = intIDCorresp
+    SELECT r.* FROM VwRemessaCJU r WHERE r.IDCorrespondencia = intIDCorresp
      ORDER BY r.IDRemessa DESC;
 END$$
 

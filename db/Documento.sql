@@ -1,6 +1,15 @@
 -- Procedures called by src/Documento.cs, in the order the class calls them.
 -- Documents are numbered in sequence within their type (TbTipoDocumentoJU, from db/seed.sql).
 -- Parameters are named like the columns, so columns are always qualified (d.Data).
+-- VwDocumentoJU: the document with its type's name and its issuer's name (NomeEmitente).
+
+CREATE OR REPLACE VIEW VwDocumentoJU AS
+SELECT d.IDDocumento, d.IDTipo, t.TipoDocumento AS TipoDocumento, d.Numero, d.Data, d.Assunto, d.Emitente,
+       u.Nome AS NomeEmitente, d.Destinatario, d.Andamento, d.Referencia, d.Recebido, d.Orgao
+  FROM TbDocumentoJU d
+  LEFT JOIN TbTipoDocumentoJU t ON t.IDTipo = d.IDTipo
+  LEFT JOIN TbUsuarioJU u ON u.IDUsuario = d.Emitente;
+
 DELIMITER $$
 
 CREATE OR REPLACE PROCEDURE ju_PegaProximoNumero(IN IDTipo INT, OUT NumDocumento INT)
@@ -37,22 +46,14 @@ END$$
 
 CREATE OR REPLACE PROCEDURE ju_ListarDocumentosPorID(IN IDDocumento INT)
 BEGIN
-    SELECT d.IDDocumento, d.IDTipo, t.TipoDocumento AS TipoDocumento, d.Numero, d.Data, d.Assunto, d.Emitente,
-           u.Nome AS NomeEmitente, d.Destinatario, d.Andamento, d.Referencia, d.Recebido, d.Orgao
-      FROM TbDocumentoJU d
-      LEFT JOIN TbTipoDocumentoJU t ON t.IDTipo = d.IDTipo
-      LEFT JOIN TbUsuarioJU u ON u.IDUsuario = d.Emitente
+    SELECT d.* FROM VwDocumentoJU d
      WHERE d.IDDocumento = IDDocumento;
 END$$
 
 -- The documents of one type, by number.
 CREATE OR REPLACE PROCEDURE ju_ListarDocumentosPorTipo(IN IDTipo INT)
 BEGIN
-    SELECT d.IDDocumento, d.IDTipo, t.TipoDocumento AS TipoDocumento, d.Numero, d.Data, d.Assunto, d.Emitente,
-           u.Nome AS NomeEmitente, d.Destinatario, d.Andamento, d.Referencia, d.Recebido, d.Orgao
-      FROM TbDocumentoJU d
-      LEFT JOIN TbTipoDocumentoJU t ON t.IDTipo = d.IDTipo
-      LEFT JOIN TbUsuarioJU u ON u.IDUsuario = d.Emitente
+    SELECT d.* FROM VwDocumentoJU d
      WHERE d.IDTipo = IDTipo
      ORDER BY d.Numero;
 END$$

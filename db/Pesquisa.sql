@@ -5,9 +5,52 @@
 -- IDProcesso, IDPrefeitura, Numero (administrative Numero, judicial NumProc, precatorio NumOrdem),
 -- Ano (administrative Ano, else the year of the process's date), Data (administrative Data,
 -- judicial DataDistrib, precatorio Data), Assunto, Obs, IDUsuario and NomeUsuario (the user the
--- process was registered to), ordered by Ano, Numero and IDProcesso.
+-- process was registered to), ordered by Ano, Numero and IDProcesso: VwPesquisaProcessoJU gives
+-- those columns for every kind (and, to filter on, the judicial NossoNumero and the administrative
+-- and precatorio NumProcJudicial); ju_PesquisaProcessosFiltro is the one SELECT of the searches.
+
+CREATE OR REPLACE VIEW VwPesquisaProcessoJU AS
+SELECT 1 AS IDTipo, a.IDProcessoA AS IDProcesso, a.IDPrefeitura, a.Numero, COALESCE(a.Ano, YEAR(a.Data)) AS Ano,
+       a.Data, a.Assunto, a.Obs, a.IDUsuario, u.Nome AS NomeUsuario, NULL AS NossoNumero, a.NumProcJudicial
+  FROM TbProcessoAJU a LEFT JOIN TbUsuarioJU u ON u.IDUsuario = a.IDUsuario
+UNION ALL
+SELECT 2, j.IDProcessoJ, j.IDPrefeitura, j.NumProc, YEAR(j.DataDistrib), j.DataDistrib, j.Assunto, j.Obs, j.IDUsuario,
+       u.Nome, j.NossoNumero, NULL
+  FROM TbProcessoJJU j LEFT JOIN TbUsuarioJU u ON u.IDUsuario = j.IDUsuario
+UNION ALL
+SELECT 3, p.IDPrecatorio, p.IDPrefeitura, p.NumOrdem, YEAR(p.Data), p.Data, p.Assunto, p.Obs, p.IDUsuario,
+       u.Nome, NULL, p.NumProcJudicial
+  FROM TbPrecatorioJU p LEFT JOIN TbUsuarioJU u ON u.IDUsuario = p.IDUsuario;
 
 DELIMITER $$
+
+-- The searches' SELECT: the municipality's processes of the kind pTipo that meet the condition
+-- pFiltro names, on pID (an ID or the year) or pTexto (a text, or for 'Numero' a pattern).
+CREATE OR REPLACE PROCEDURE ju_PesquisaProcessosFiltro(IN pIDPrefeitura INT, IN pTipo INT, IN pFiltro VARCHAR(20),
+    IN pID INT, IN pTexto VARCHAR(250))
+BEGIN
+    IF pTipo IN (1, 2, 3) THEN
+        SELECT v.IDTipo, v.IDProcesso, v.IDPrefeitura, v.Numero, v.Ano, v.Data, v.Assunto, v.Obs, v.IDUsuario, v.NomeUsuario
+          FROM VwPesquisaProcessoJU v
+         WHERE v.IDTipo = pTipo AND v.IDPrefeitura = pIDPrefeitura
+           AND CASE pFiltro
+                 WHEN 'Usuario' THEN v.IDUsuario = pID
+                 WHEN 'Assunto' THEN v.Assunto LIKE CONCAT('%', pTexto, '%')
+                 WHEN 'Ano' THEN v.Ano = pID
+                 WHEN 'Numero' THEN TRIM(v.Numero) REGEXP pTexto OR TRIM(v.NossoNumero) REGEXP pTexto
+                 WHEN 'Advogado' THEN IF(v.IDTipo = 2,
+                     EXISTS (SELECT 1 FROM TbAdvogadoProcessoJU ap WHERE ap.IDProcessoJ = v.IDProcesso AND ap.IDAdvogado = pID),
+                     v.NumProcJudicial IN (SELECT j.NumProc FROM TbProcessoJJU j
+                           JOIN TbAdvogadoProcessoJU ap ON ap.IDProcessoJ = j.IDProcessoJ
+                          WHERE j.IDPrefeitura = pIDPrefeitura AND ap.IDAdvogado = pID))
+                 WHEN 'Parte' THEN CASE v.IDTipo
+                     WHEN 1 THEN EXISTS (SELECT 1 FROM TbInteressadoJU i WHERE i.IDProcessoA = v.IDProcesso AND i.IDParte = pID)
+                     WHEN 2 THEN EXISTS (SELECT 1 FROM TbParteProcessoJU pp WHERE pp.IDProcessoJ = v.IDProcesso AND pp.IDParte = pID)
+                     ELSE EXISTS (SELECT 1 FROM TbCredorPrecatorioJU c WHERE c.IDPrecatorio = v.IDProcesso AND c.IDParte = pID) END
+               END
+         ORDER BY v.Ano, v.Numero, v.IDProcesso;
+    END IF;
+END$$
 
 -- PegarNumeroPrazoSerCumprido: the user's judicial deadlines still to be met: phases the user
 -- entered whose deadline date is today or later, on phases not archived.
@@ -75,25 +118,7 @@ CREATE OR REPLACE PROCEDURE ju_ListarProcessosPorUsuario(
     IN intIDTipo INT,
     IN intIDUsuario INT)
 BEGIN
-    IF intIDTipo = 1 THEN
-        SELECT 1 AS IDTipo, a.IDProcessoA AS IDProcesso, a.IDPrefeitura, a.Numero, COALESCE(a.Ano, YEAR(a.Data)) AS Ano,
-               a.Data, a.Assunto, a.Obs, a.IDUsuario, u.Nome AS NomeUsuario
-          FROM TbProcessoAJU a LEFT JOIN TbUsuarioJU u ON u.IDUsuario = a.IDUsuario
-         WHERE a.IDPrefeitura = intIDPrefeitura AND a.IDUsuario = intIDUsuario
-         ORDER BY Ano, a.Numero, a.IDProcessoA;
-    ELSEIF intIDTipo = 2 THEN
-        SELECT 2 AS IDTipo, j.IDProcessoJ AS IDProcesso, j.IDPrefeitura, j.NumProc AS Numero, YEAR(j.DataDistrib) AS Ano,
-               j.DataDistrib AS Data, j.Assunto, j.Obs, j.IDUsuario, u.Nome AS NomeUsuario
-          FROM TbProcessoJJU j LEFT JOIN TbUsuarioJU u ON u.IDUsuario = j.IDUsuario
-         WHERE j.IDPrefeitura = intIDPrefeitura AND j.IDUsuario = intIDUsuario
-         ORDER BY Ano, j.NumProc, j.IDProcessoJ;
-    ELSEIF intIDTipo = 3 THEN
-        SELECT 3 AS IDTipo, p.IDPrecatorio AS IDProcesso, p.IDPrefeitura, p.NumOrdem AS Numero, YEAR(p.Data) AS Ano,
-               p.Data, p.Assunto, p.Obs, p.IDUsuario, u.Nome AS NomeUsuario
-          FROM TbPrecatorioJU p LEFT JOIN TbUsuarioJU u ON u.IDUsuario = p.IDUsuario
-         WHERE p.IDPrefeitura = intIDPrefeitura AND p.IDUsuario = intIDUsuario
-         ORDER BY Ano, p.NumOrdem, p.IDPrecatorio;
-    END IF;
+    CALL ju_PesquisaProcessosFiltro(intIDPrefeitura, intIDTipo, 'Usuario', intIDUsuario, NULL);
 END$$
 
 -- PesquisarProcessoPorAssunto: the municipality's processes of the kind whose subject contains
@@ -103,25 +128,7 @@ CREATE OR REPLACE PROCEDURE ju_ListarProcessosPorAssunto(
     IN intIDTipo INT,
     IN strAssunto VARCHAR(250))
 BEGIN
-    IF intIDTipo = 1 THEN
-        SELECT 1 AS IDTipo, a.IDProcessoA AS IDProcesso, a.IDPrefeitura, a.Numero, COALESCE(a.Ano, YEAR(a.Data)) AS Ano,
-               a.Data, a.Assunto, a.Obs, a.IDUsuario, u.Nome AS NomeUsuario
-          FROM TbProcessoAJU a LEFT JOIN TbUsuarioJU u ON u.IDUsuario = a.IDUsuario
-         WHERE a.IDPrefeitura = intIDPrefeitura AND a.Assunto LIKE CONCAT('%', strAssunto, '%')
-         ORDER BY Ano, a.Numero, a.IDProcessoA;
-    ELSEIF intIDTipo = 2 THEN
-        SELECT 2 AS IDTipo, j.IDProcessoJ AS IDProcesso, j.IDPrefeitura, j.NumProc AS Numero, YEAR(j.DataDistrib) AS Ano,
-               j.DataDistrib AS Data, j.Assunto, j.Obs, j.IDUsuario, u.Nome AS NomeUsuario
-          FROM TbProcessoJJU j LEFT JOIN TbUsuarioJU u ON u.IDUsuario = j.IDUsuario
-         WHERE j.IDPrefeitura = intIDPrefeitura AND j.Assunto LIKE CONCAT('%', strAssunto, '%')
-         ORDER BY Ano, j.NumProc, j.IDProcessoJ;
-    ELSEIF intIDTipo = 3 THEN
-        SELECT 3 AS IDTipo, p.IDPrecatorio AS IDProcesso, p.IDPrefeitura, p.NumOrdem AS Numero, YEAR(p.Data) AS Ano,
-               p.Data, p.Assunto, p.Obs, p.IDUsuario, u.Nome AS NomeUsuario
-          FROM TbPrecatorioJU p LEFT JOIN TbUsuarioJU u ON u.IDUsuario = p.IDUsuario
-         WHERE p.IDPrefeitura = intIDPrefeitura AND p.Assunto LIKE CONCAT('%', strAssunto, '%')
-         ORDER BY Ano, p.NumOrdem, p.IDPrecatorio;
-    END IF;
+    CALL ju_PesquisaProcessosFiltro(intIDPrefeitura, intIDTipo, 'Assunto', NULL, strAssunto);
 END$$
 
 -- PesquisarProcessoPorAdvogado: judicial processes the lawyer is in; administrative processes and
@@ -131,32 +138,7 @@ CREATE OR REPLACE PROCEDURE ju_ListarProcessosPorAdvogado(
     IN intIDTipo INT,
     IN intIDAdvogado INT)
 BEGIN
-    IF intIDTipo = 1 THEN
-        SELECT 1 AS IDTipo, a.IDProcessoA AS IDProcesso, a.IDPrefeitura, a.Numero, COALESCE(a.Ano, YEAR(a.Data)) AS Ano,
-               a.Data, a.Assunto, a.Obs, a.IDUsuario, u.Nome AS NomeUsuario
-          FROM TbProcessoAJU a LEFT JOIN TbUsuarioJU u ON u.IDUsuario = a.IDUsuario
-         WHERE a.IDPrefeitura = intIDPrefeitura
-           AND a.NumProcJudicial IN (SELECT j.NumProc FROM TbProcessoJJU j
-                 JOIN TbAdvogadoProcessoJU ap ON ap.IDProcessoJ = j.IDProcessoJ
-                WHERE j.IDPrefeitura = intIDPrefeitura AND ap.IDAdvogado = intIDAdvogado)
-         ORDER BY Ano, a.Numero, a.IDProcessoA;
-    ELSEIF intIDTipo = 2 THEN
-        SELECT 2 AS IDTipo, j.IDProcessoJ AS IDProcesso, j.IDPrefeitura, j.NumProc AS Numero, YEAR(j.DataDistrib) AS Ano,
-               j.DataDistrib AS Data, j.Assunto, j.Obs, j.IDUsuario, u.Nome AS NomeUsuario
-          FROM TbProcessoJJU j LEFT JOIN TbUsuarioJU u ON u.IDUsuario = j.IDUsuario
-         WHERE j.IDPrefeitura = intIDPrefeitura
-           AND EXISTS (SELECT 1 FROM TbAdvogadoProcessoJU ap WHERE ap.IDProcessoJ = j.IDProcessoJ AND ap.IDAdvogado = intIDAdvogado)
-         ORDER BY Ano, j.NumProc, j.IDProcessoJ;
-    ELSEIF intIDTipo = 3 THEN
-        SELECT 3 AS IDTipo, p.IDPrecatorio AS IDProcesso, p.IDPrefeitura, p.NumOrdem AS Numero, YEAR(p.Data) AS Ano,
-               p.Data, p.Assunto, p.Obs, p.IDUsuario, u.Nome AS NomeUsuario
-          FROM TbPrecatorioJU p LEFT JOIN TbUsuarioJU u ON u.IDUsuario = p.IDUsuario
-         WHERE p.IDPrefeitura = intIDPrefeitura
-           AND p.NumProcJudicial IN (SELECT j.NumProc FROM TbProcessoJJU j
-                 JOIN TbAdvogadoProcessoJU ap ON ap.IDProcessoJ = j.IDProcessoJ
-                WHERE j.IDPrefeitura = intIDPrefeitura AND ap.IDAdvogado = intIDAdvogado)
-         ORDER BY Ano, p.NumOrdem, p.IDPrecatorio;
-    END IF;
+    CALL ju_PesquisaProcessosFiltro(intIDPrefeitura, intIDTipo, 'Advogado', intIDAdvogado, NULL);
 END$$
 
 -- PesquisarProcessoPorParte: processes of the kind the party is in: an administrative process's
@@ -166,28 +148,7 @@ CREATE OR REPLACE PROCEDURE ju_ListarProcessosPorParte(
     IN intIDTipo INT,
     IN intIDParte INT)
 BEGIN
-    IF intIDTipo = 1 THEN
-        SELECT 1 AS IDTipo, a.IDProcessoA AS IDProcesso, a.IDPrefeitura, a.Numero, COALESCE(a.Ano, YEAR(a.Data)) AS Ano,
-               a.Data, a.Assunto, a.Obs, a.IDUsuario, u.Nome AS NomeUsuario
-          FROM TbProcessoAJU a LEFT JOIN TbUsuarioJU u ON u.IDUsuario = a.IDUsuario
-         WHERE a.IDPrefeitura = intIDPrefeitura
-           AND EXISTS (SELECT 1 FROM TbInteressadoJU i WHERE i.IDProcessoA = a.IDProcessoA AND i.IDParte = intIDParte)
-         ORDER BY Ano, a.Numero, a.IDProcessoA;
-    ELSEIF intIDTipo = 2 THEN
-        SELECT 2 AS IDTipo, j.IDProcessoJ AS IDProcesso, j.IDPrefeitura, j.NumProc AS Numero, YEAR(j.DataDistrib) AS Ano,
-               j.DataDistrib AS Data, j.Assunto, j.Obs, j.IDUsuario, u.Nome AS NomeUsuario
-          FROM TbProcessoJJU j LEFT JOIN TbUsuarioJU u ON u.IDUsuario = j.IDUsuario
-         WHERE j.IDPrefeitura = intIDPrefeitura
-           AND EXISTS (SELECT 1 FROM TbParteProcessoJU pp WHERE pp.IDProcessoJ = j.IDProcessoJ AND pp.IDParte = intIDParte)
-         ORDER BY Ano, j.NumProc, j.IDProcessoJ;
-    ELSEIF intIDTipo = 3 THEN
-        SELECT 3 AS IDTipo, p.IDPrecatorio AS IDProcesso, p.IDPrefeitura, p.NumOrdem AS Numero, YEAR(p.Data) AS Ano,
-               p.Data, p.Assunto, p.Obs, p.IDUsuario, u.Nome AS NomeUsuario
-          FROM TbPrecatorioJU p LEFT JOIN TbUsuarioJU u ON u.IDUsuario = p.IDUsuario
-         WHERE p.IDPrefeitura = intIDPrefeitura
-           AND EXISTS (SELECT 1 FROM TbCredorPrecatorioJU c WHERE c.IDPrecatorio = p.IDPrecatorio AND c.IDParte = intIDParte)
-         ORDER BY Ano, p.NumOrdem, p.IDPrecatorio;
-    END IF;
+    CALL ju_PesquisaProcessosFiltro(intIDPrefeitura, intIDTipo, 'Parte', intIDParte, NULL);
 END$$
 
 -- PesquisarProcessoPorAno: the municipality's processes of the kind of that year (the Ano column).
@@ -196,25 +157,7 @@ CREATE OR REPLACE PROCEDURE ju_ListarProcessosPorAno(
     IN intIDTipo INT,
     IN intAno INT)
 BEGIN
-    IF intIDTipo = 1 THEN
-        SELECT 1 AS IDTipo, a.IDProcessoA AS IDProcesso, a.IDPrefeitura, a.Numero, COALESCE(a.Ano, YEAR(a.Data)) AS Ano,
-               a.Data, a.Assunto, a.Obs, a.IDUsuario, u.Nome AS NomeUsuario
-          FROM TbProcessoAJU a LEFT JOIN TbUsuarioJU u ON u.IDUsuario = a.IDUsuario
-         WHERE a.IDPrefeitura = intIDPrefeitura AND COALESCE(a.Ano, YEAR(a.Data)) = intAno
-         ORDER BY Ano, a.Numero, a.IDProcessoA;
-    ELSEIF intIDTipo = 2 THEN
-        SELECT 2 AS IDTipo, j.IDProcessoJ AS IDProcesso, j.IDPrefeitura, j.NumProc AS Numero, YEAR(j.DataDistrib) AS Ano,
-               j.DataDistrib AS Data, j.Assunto, j.Obs, j.IDUsuario, u.Nome AS NomeUsuario
-          FROM TbProcessoJJU j LEFT JOIN TbUsuarioJU u ON u.IDUsuario = j.IDUsuario
-         WHERE j.IDPrefeitura = intIDPrefeitura AND YEAR(j.DataDistrib) = intAno
-         ORDER BY Ano, j.NumProc, j.IDProcessoJ;
-    ELSEIF intIDTipo = 3 THEN
-        SELECT 3 AS IDTipo, p.IDPrecatorio AS IDProcesso, p.IDPrefeitura, p.NumOrdem AS Numero, YEAR(p.Data) AS Ano,
-               p.Data, p.Assunto, p.Obs, p.IDUsuario, u.Nome AS NomeUsuario
-          FROM TbPrecatorioJU p LEFT JOIN TbUsuarioJU u ON u.IDUsuario = p.IDUsuario
-         WHERE p.IDPrefeitura = intIDPrefeitura AND YEAR(p.Data) = intAno
-         ORDER BY Ano, p.NumOrdem, p.IDPrecatorio;
-    END IF;
+    CALL ju_PesquisaProcessosFiltro(intIDPrefeitura, intIDTipo, 'Ano', intAno, NULL);
 END$$
 
 -- PesquisaProcesso: the caller's filter is a condition on the columns of the kind's table
@@ -247,26 +190,8 @@ CREATE OR REPLACE PROCEDURE ju_ListarProcessosPorNumero(
     IN intIDTipo INT,
     IN intNumero INT)
 BEGIN
-    DECLARE vPadrao VARCHAR(40) DEFAULT CONCAT('^0*', intNumero, '([^0-9]|$)');
-    IF intIDTipo = 1 THEN
-        SELECT 1 AS IDTipo, a.IDProcessoA AS IDProcesso, a.IDPrefeitura, a.Numero, COALESCE(a.Ano, YEAR(a.Data)) AS Ano,
-               a.Data, a.Assunto, a.Obs, a.IDUsuario, u.Nome AS NomeUsuario
-          FROM TbProcessoAJU a LEFT JOIN TbUsuarioJU u ON u.IDUsuario = a.IDUsuario
-         WHERE a.IDPrefeitura = intIDPrefeitura AND TRIM(a.Numero) REGEXP vPadrao
-         ORDER BY Ano, a.Numero, a.IDProcessoA;
-    ELSEIF intIDTipo = 2 THEN
-        SELECT 2 AS IDTipo, j.IDProcessoJ AS IDProcesso, j.IDPrefeitura, j.NumProc AS Numero, YEAR(j.DataDistrib) AS Ano,
-               j.DataDistrib AS Data, j.Assunto, j.Obs, j.IDUsuario, u.Nome AS NomeUsuario
-          FROM TbProcessoJJU j LEFT JOIN TbUsuarioJU u ON u.IDUsuario = j.IDUsuario
-         WHERE j.IDPrefeitura = intIDPrefeitura AND (TRIM(j.NumProc) REGEXP vPadrao OR TRIM(j.NossoNumero) REGEXP vPadrao)
-         ORDER BY Ano, j.NumProc, j.IDProcessoJ;
-    ELSEIF intIDTipo = 3 THEN
-        SELECT 3 AS IDTipo, p.IDPrecatorio AS IDProcesso, p.IDPrefeitura, p.NumOrdem AS Numero, YEAR(p.Data) AS Ano,
-               p.Data, p.Assunto, p.Obs, p.IDUsuario, u.Nome AS NomeUsuario
-          FROM TbPrecatorioJU p LEFT JOIN TbUsuarioJU u ON u.IDUsuario = p.IDUsuario
-         WHERE p.IDPrefeitura = intIDPrefeitura AND TRIM(p.NumOrdem) REGEXP vPadrao
-         ORDER BY Ano, p.NumOrdem, p.IDPrecatorio;
-    END IF;
+    CALL ju_PesquisaProcessosFiltro(intIDPrefeitura, intIDTipo, 'Numero', NULL,
+        CONCAT('^0*', intNumero, '([^0-9]|$)'));
 END$$
 
 DELIMITER ;

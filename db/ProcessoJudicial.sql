@@ -1,10 +1,22 @@
--- Procedures that src/ProcessoJudicial.cs calls, in the order the class calls them, and two
+-- Procedures that src/ProcessoJudicial.cs calls, in the order the class calls them, and the
 -- helpers they share (ju_MudouCampoJ: one "field: old -> new" piece of an audit detail;
--- ju_RelatorioProcJudicFiltro: the one SELECT shape of every judicial process report).
+-- VwProcessoJJU: the process with its user's name (Usuario) and the names of its plaintiffs
+-- (Requerente), defendants (Requerido) and lawyers (Advogado), also read by db/Relatorio.sql;
+-- ju_RelatorioProcJudicFiltro: the one SELECT of every judicial process report).
 -- A process's side (Tipo of TbParteProcessoJU / TbAdvogadoProcessoJU): 1 plaintiff, 2 defendant.
 -- A report's Tipo (@intIDTipo, @intIDTipo1 in PorParte): 1 processes in progress (not archived),
 -- 2 archived processes, any other value all processes.
 -- A special process ("processo de grife"): Classificacao = 'Especial'.
+
+CREATE OR REPLACE VIEW VwProcessoJJU AS
+SELECT p.*, u.Nome AS Usuario,
+       (SELECT GROUP_CONCAT(pa.Nome ORDER BY pa.Nome SEPARATOR ', ') FROM TbParteProcessoJU pp
+           JOIN TbParteJU pa ON pa.IDParte = pp.IDParte WHERE pp.IDProcessoJ = p.IDProcessoJ AND pp.Tipo = 1) AS Requerente,
+       (SELECT GROUP_CONCAT(pa.Nome ORDER BY pa.Nome SEPARATOR ', ') FROM TbParteProcessoJU pp
+           JOIN TbParteJU pa ON pa.IDParte = pp.IDParte WHERE pp.IDProcessoJ = p.IDProcessoJ AND pp.Tipo = 2) AS Requerido,
+       (SELECT GROUP_CONCAT(a.Nome ORDER BY a.Nome SEPARATOR ', ') FROM TbAdvogadoProcessoJU ap
+           JOIN TbAdvogadoJU a ON a.IDAdvogado = ap.IDAdvogado WHERE ap.IDProcessoJ = p.IDProcessoJ) AS Advogado
+  FROM TbProcessoJJU p LEFT JOIN TbUsuarioJU u ON u.IDUsuario = p.IDUsuario;
 
 DELIMITER $$
 
@@ -13,19 +25,12 @@ RETURNS VARCHAR(5000) DETERMINISTIC
 RETURN IF(BINARY Antes <=> BINARY Depois, NULL, CONCAT(Campo, ': ', IFNULL(Antes, ''), ' -> ', IFNULL(Depois, '')))
 $$
 
--- Every report of judicial processes: the process, its parties of each side, its lawyers and
--- its user, for the municipality and Tipo asked, filtered by one field (Filtro names it).
+-- Every report of judicial processes: VwProcessoJJU for the municipality and Tipo asked,
+-- filtered by one field (Filtro names it).
 CREATE OR REPLACE PROCEDURE ju_RelatorioProcJudicFiltro(IN pIDPrefeitura INT, IN pTipo INT, IN pFiltro VARCHAR(20),
     IN pTexto VARCHAR(250), IN pNumero INT, IN pData DATETIME)
 BEGIN
-    SELECT p.*, u.Nome AS Usuario,
-        (SELECT GROUP_CONCAT(pa.Nome ORDER BY pa.Nome SEPARATOR ', ') FROM TbParteProcessoJU pp
-            JOIN TbParteJU pa ON pa.IDParte = pp.IDParte WHERE pp.IDProcessoJ = p.IDProcessoJ AND pp.Tipo = 1) AS Requerente,
-        (SELECT GROUP_CONCAT(pa.Nome ORDER BY pa.Nome SEPARATOR ', ') FROM TbParteProcessoJU pp
-            JOIN TbParteJU pa ON pa.IDParte = pp.IDParte WHERE pp.IDProcessoJ = p.IDProcessoJ AND pp.Tipo = 2) AS Requerido,
-        (SELECT GROUP_CONCAT(a.Nome ORDER BY a.Nome SEPARATOR ', ') FROM TbAdvogadoProcessoJU ap
-            JOIN TbAdvogadoJU a ON a.IDAdvogado = ap.IDAdvogado WHERE ap.IDProcessoJ = p.IDProcessoJ) AS Advogado
-    FROM TbProcessoJJU p LEFT JOIN TbUsuarioJU u ON u.IDUsuario = p.IDUsuario
+    SELECT p.* FROM VwProcessoJJU p
     WHERE p.IDPrefeitura = pIDPrefeitura
       AND CASE pTipo WHEN 1 THEN IFNULL(p.Arquivado, 'NAO') <> 'SIM' WHEN 2 THEN p.Arquivado = 'SIM' ELSE TRUE END
       AND CASE pFiltro

@@ -1,5 +1,14 @@
 -- Procedures of src/ProcessoPrecatorio.cs (precatorios, their instalments and interested
 -- parties), in the order the class calls them.
+-- VwPrecatorioJU (also read by db/Relatorio.sql): the precatorio's row and its interested
+-- parties' names by name (Interessado).
+
+CREATE OR REPLACE VIEW VwPrecatorioJU AS
+SELECT pr.*,
+       (SELECT GROUP_CONCAT(p.Nome ORDER BY p.Nome SEPARATOR ', ') FROM TbCredorPrecatorioJU c
+         INNER JOIN TbParteJU p ON p.IDParte = c.IDParte WHERE c.IDPrecatorio = pr.IDPrecatorio) AS Interessado
+  FROM TbPrecatorioJU pr;
+
 DELIMITER $$
 
 -- The currencies (rows from db/seed.sql).
@@ -47,114 +56,71 @@ BEGIN
     ORDER BY pa.Ano, pa.Parcela, pa.IDParcela;
 END$$
 
--- The lists below give the precatorio's row and its interested parties' names (Interessado),
--- ordered by NumOrdem.
+-- The lists below read VwPrecatorioJU (the precatorio's row and its interested parties' names,
+-- Interessado), ordered by NumOrdem.
 
 -- Precatorios with an interested party whose name contains the text.
 CREATE OR REPLACE PROCEDURE ju_ListarRelatorioPrecatorioPorInteressado(IN intIDPrefeitura INT, IN strInteressado VARCHAR(100))
 BEGIN
-    SELECT pr.*,
-        (SELECT GROUP_CONCAT(p.Nome ORDER BY p.Nome SEPARATOR ', ') FROM TbCredorPrecatorioJU c
-         INNER JOIN TbParteJU p ON p.IDParte = c.IDParte WHERE c.IDPrecatorio = pr.IDPrecatorio) AS Interessado
-    FROM TbPrecatorioJU pr
-    WHERE pr.IDPrefeitura = intIDPrefeitura
+    SELECT v.* FROM VwPrecatorioJU v
+    WHERE v.IDPrefeitura = intIDPrefeitura
       AND EXISTS (SELECT 1 FROM TbCredorPrecatorioJU c INNER JOIN TbParteJU p ON p.IDParte = c.IDParte
-                  WHERE c.IDPrecatorio = pr.IDPrecatorio AND p.Nome LIKE CONCAT('%', strInteressado, '%'))
-    ORDER BY pr.NumOrdem, pr.IDPrecatorio;
+                  WHERE c.IDPrecatorio = v.IDPrecatorio AND p.Nome LIKE CONCAT('%', strInteressado, '%'))
+    ORDER BY v.NumOrdem, v.IDPrecatorio;
 END$$
 
 -- Precatorios paid off ('SIM') or not ('NAO').
 CREATE OR REPLACE PROCEDURE ju_ListarRelatorioPrecatorioPorQuitado(IN intIDPrefeitura INT, IN strQuitado VARCHAR(3))
 BEGIN
-    SELECT pr.*,
-        (SELECT GROUP_CONCAT(p.Nome ORDER BY p.Nome SEPARATOR ', ') FROM TbCredorPrecatorioJU c
-         INNER JOIN TbParteJU p ON p.IDParte = c.IDParte WHERE c.IDPrecatorio = pr.IDPrecatorio) AS Interessado
-    FROM TbPrecatorioJU pr
-    WHERE pr.IDPrefeitura = intIDPrefeitura
-      AND pr.Quitado = strQuitado
-    ORDER BY pr.NumOrdem, pr.IDPrecatorio;
+    SELECT v.* FROM VwPrecatorioJU v WHERE v.IDPrefeitura = intIDPrefeitura AND v.Quitado = strQuitado
+    ORDER BY v.NumOrdem, v.IDPrecatorio;
 END$$
 
 -- Precatorios whose nature contains the text.
 CREATE OR REPLACE PROCEDURE ju_ListarRelatorioPrecatorioPorNatureza(IN intIDPrefeitura INT, IN strNatureza VARCHAR(20))
 BEGIN
-    SELECT pr.*,
-        (SELECT GROUP_CONCAT(p.Nome ORDER BY p.Nome SEPARATOR ', ') FROM TbCredorPrecatorioJU c
-         INNER JOIN TbParteJU p ON p.IDParte = c.IDParte WHERE c.IDPrecatorio = pr.IDPrecatorio) AS Interessado
-    FROM TbPrecatorioJU pr
-    WHERE pr.IDPrefeitura = intIDPrefeitura
-      AND pr.Natureza LIKE CONCAT('%', strNatureza, '%')
-    ORDER BY pr.NumOrdem, pr.IDPrecatorio;
+    SELECT v.* FROM VwPrecatorioJU v WHERE v.IDPrefeitura = intIDPrefeitura AND v.Natureza LIKE CONCAT('%', strNatureza, '%')
+    ORDER BY v.NumOrdem, v.IDPrecatorio;
 END$$
 
 -- Precatorios whose subject contains the text.
 CREATE OR REPLACE PROCEDURE ju_ListarRelatorioPrecatorioPorAssunto(IN intIDPrefeitura INT, IN strAssunto VARCHAR(100))
 BEGIN
-    SELECT pr.*,
-        (SELECT GROUP_CONCAT(p.Nome ORDER BY p.Nome SEPARATOR ', ') FROM TbCredorPrecatorioJU c
-         INNER JOIN TbParteJU p ON p.IDParte = c.IDParte WHERE c.IDPrecatorio = pr.IDPrecatorio) AS Interessado
-    FROM TbPrecatorioJU pr
-    WHERE pr.IDPrefeitura = intIDPrefeitura
-      AND pr.Assunto LIKE CONCAT('%', strAssunto, '%')
-    ORDER BY pr.NumOrdem, pr.IDPrecatorio;
+    SELECT v.* FROM VwPrecatorioJU v WHERE v.IDPrefeitura = intIDPrefeitura AND v.Assunto LIKE CONCAT('%', strAssunto, '%')
+    ORDER BY v.NumOrdem, v.IDPrecatorio;
 END$$
 
 -- Precatorios by their execution number.
 CREATE OR REPLACE PROCEDURE ju_ListarRelatorioPrecatorioPorNumeroExecucao(IN intIDPrefeitura INT, IN strNumero VARCHAR(20))
 BEGIN
-    SELECT pr.*,
-        (SELECT GROUP_CONCAT(p.Nome ORDER BY p.Nome SEPARATOR ', ') FROM TbCredorPrecatorioJU c
-         INNER JOIN TbParteJU p ON p.IDParte = c.IDParte WHERE c.IDPrecatorio = pr.IDPrecatorio) AS Interessado
-    FROM TbPrecatorioJU pr
-    WHERE pr.IDPrefeitura = intIDPrefeitura
-      AND pr.NumExecucao = strNumero
-    ORDER BY pr.NumOrdem, pr.IDPrecatorio;
+    SELECT v.* FROM VwPrecatorioJU v WHERE v.IDPrefeitura = intIDPrefeitura AND v.NumExecucao = strNumero
+    ORDER BY v.NumOrdem, v.IDPrecatorio;
 END$$
 
 -- Precatorios by the court's order number.
 CREATE OR REPLACE PROCEDURE ju_ListarRelatorioPrecatorioPorNumeroOrdemTribunal(IN intIDPrefeitura INT, IN strNumero VARCHAR(20))
 BEGIN
-    SELECT pr.*,
-        (SELECT GROUP_CONCAT(p.Nome ORDER BY p.Nome SEPARATOR ', ') FROM TbCredorPrecatorioJU c
-         INNER JOIN TbParteJU p ON p.IDParte = c.IDParte WHERE c.IDPrecatorio = pr.IDPrecatorio) AS Interessado
-    FROM TbPrecatorioJU pr
-    WHERE pr.IDPrefeitura = intIDPrefeitura
-      AND pr.NumOrdemTribunal = strNumero
-    ORDER BY pr.NumOrdem, pr.IDPrecatorio;
+    SELECT v.* FROM VwPrecatorioJU v WHERE v.IDPrefeitura = intIDPrefeitura AND v.NumOrdemTribunal = strNumero
+    ORDER BY v.NumOrdem, v.IDPrecatorio;
 END$$
 
 -- Precatorios by their order number (NumOrdem).
 CREATE OR REPLACE PROCEDURE ju_ListarRelatorioPrecatorioPorNumero(IN intIDPrefeitura INT, IN strNumero VARCHAR(20))
 BEGIN
-    SELECT pr.*,
-        (SELECT GROUP_CONCAT(p.Nome ORDER BY p.Nome SEPARATOR ', ') FROM TbCredorPrecatorioJU c
-         INNER JOIN TbParteJU p ON p.IDParte = c.IDParte WHERE c.IDPrecatorio = pr.IDPrecatorio) AS Interessado
-    FROM TbPrecatorioJU pr
-    WHERE pr.IDPrefeitura = intIDPrefeitura
-      AND pr.NumOrdem = strNumero
-    ORDER BY pr.NumOrdem, pr.IDPrecatorio;
+    SELECT v.* FROM VwPrecatorioJU v WHERE v.IDPrefeitura = intIDPrefeitura AND v.NumOrdem = strNumero
+    ORDER BY v.NumOrdem, v.IDPrecatorio;
 END$$
 
 -- All precatorios of the municipality.
 CREATE OR REPLACE PROCEDURE ju_ListarRelatorioPrecatorioTodos(IN intIDPrefeitura INT)
 BEGIN
-    SELECT pr.*,
-        (SELECT GROUP_CONCAT(p.Nome ORDER BY p.Nome SEPARATOR ', ') FROM TbCredorPrecatorioJU c
-         INNER JOIN TbParteJU p ON p.IDParte = c.IDParte WHERE c.IDPrecatorio = pr.IDPrecatorio) AS Interessado
-    FROM TbPrecatorioJU pr
-    WHERE pr.IDPrefeitura = intIDPrefeitura
-    ORDER BY pr.NumOrdem, pr.IDPrecatorio;
+    SELECT v.* FROM VwPrecatorioJU v WHERE v.IDPrefeitura = intIDPrefeitura ORDER BY v.NumOrdem, v.IDPrecatorio;
 END$$
 
 -- One precatorio of the municipality.
 CREATE OR REPLACE PROCEDURE ju_ListarProcessoPrecatorio(IN intIDPrefeitura INT, IN intIDProcesso INT)
 BEGIN
-    SELECT pr.*,
-        (SELECT GROUP_CONCAT(p.Nome ORDER BY p.Nome SEPARATOR ', ') FROM TbCredorPrecatorioJU c
-         INNER JOIN TbParteJU p ON p.IDParte = c.IDParte WHERE c.IDPrecatorio = pr.IDPrecatorio) AS Interessado
-    FROM TbPrecatorioJU pr
-    WHERE pr.IDPrefeitura = intIDPrefeitura
-      AND pr.IDPrecatorio = intIDProcesso;
+    SELECT v.* FROM VwPrecatorioJU v WHERE v.IDPrefeitura = intIDPrefeitura AND v.IDPrecatorio = intIDProcesso;
 END$$
 
 CREATE OR REPLACE PROCEDURE ju_AlterarPrecatorio(IN intIDPrecatorio INT,

@@ -1,7 +1,15 @@
 -- Procedures that src/Publicacao.cs calls, in the order the class calls them.
 -- TbPublicacaoJU: publications entered for a judicial process (IDProcesso = TbProcessoJJU.IDProcessoJ)
 -- by a user; Lida = 'NAO' until AlterarStatusPublicacaoLida marks it 'SIM'.
--- The lists return the publication with its process number (NumProc) and its user's name.
+-- The lists return VwPublicacaoJU: the publication with its process number (NumProc) and its
+-- user's name (NomeUsuario).
+
+CREATE OR REPLACE VIEW VwPublicacaoJU AS
+SELECT p.IDPublicacao, p.IDPrefeitura, p.IDUsuario, p.IDProcesso, j.NumProc, p.Data, p.Teor,
+       p.Lida, p.IDUsuarioLeitura, p.DataLeitura, u.Nome AS NomeUsuario
+  FROM TbPublicacaoJU p
+  LEFT JOIN TbProcessoJJU j ON j.IDProcessoJ = p.IDProcesso
+  LEFT JOIN TbUsuarioJU u ON u.IDUsuario = p.IDUsuario;
 
 DELIMITER $$
 
@@ -43,23 +51,14 @@ END$$
 CREATE OR REPLACE PROCEDURE ju_ListarTextoPublicacao(
     IN intIDPublicacao INT)
 BEGIN
-    SELECT p.IDPublicacao, p.IDPrefeitura, p.IDUsuario, p.IDProcesso, j.NumProc, p.Data, p.Teor,
-           p.Lida, p.IDUsuarioLeitura, p.DataLeitura, u.Nome AS NomeUsuario
-      FROM TbPublicacaoJU p
-      LEFT JOIN TbProcessoJJU j ON j.IDProcessoJ = p.IDProcesso
-      LEFT JOIN TbUsuarioJU u ON u.IDUsuario = p.IDUsuario
-     WHERE p.IDPublicacao = intIDPublicacao;
+    SELECT p.* FROM VwPublicacaoJU p WHERE p.IDPublicacao = intIDPublicacao;
 END$$
 
 -- ListarPublicacaoPorData: the publications dated on the day of dtData, in the order entered.
 CREATE OR REPLACE PROCEDURE ju_ListarPublicacaoPorData(
     IN dtData DATETIME)
 BEGIN
-    SELECT p.IDPublicacao, p.IDPrefeitura, p.IDUsuario, p.IDProcesso, j.NumProc, p.Data, p.Teor,
-           p.Lida, p.IDUsuarioLeitura, p.DataLeitura, u.Nome AS NomeUsuario
-      FROM TbPublicacaoJU p
-      LEFT JOIN TbProcessoJJU j ON j.IDProcessoJ = p.IDProcesso
-      LEFT JOIN TbUsuarioJU u ON u.IDUsuario = p.IDUsuario
+    SELECT p.* FROM VwPublicacaoJU p
      WHERE p.Data >= DATE(dtData) AND p.Data < DATE(dtData) + INTERVAL 1 DAY
      ORDER BY p.IDPublicacao;
 END$$
@@ -68,11 +67,7 @@ END$$
 CREATE OR REPLACE PROCEDURE ju_ListarTodasPublicacaoPorUsuario(
     IN intIDUsuario INT)
 BEGIN
-    SELECT p.IDPublicacao, p.IDPrefeitura, p.IDUsuario, p.IDProcesso, j.NumProc, p.Data, p.Teor,
-           p.Lida, p.IDUsuarioLeitura, p.DataLeitura, u.Nome AS NomeUsuario
-      FROM TbPublicacaoJU p
-      LEFT JOIN TbProcessoJJU j ON j.IDProcessoJ = p.IDProcesso
-      LEFT JOIN TbUsuarioJU u ON u.IDUsuario = p.IDUsuario
+    SELECT p.* FROM VwPublicacaoJU p
      WHERE p.IDUsuario = intIDUsuario
      ORDER BY p.Data DESC, p.IDPublicacao DESC;
 END$$
@@ -81,11 +76,7 @@ END$$
 CREATE OR REPLACE PROCEDURE ju_ListarPublicacaoPorProcesso(
     IN intIDProcesso INT)
 BEGIN
-    SELECT p.IDPublicacao, p.IDPrefeitura, p.IDUsuario, p.IDProcesso, j.NumProc, p.Data, p.Teor,
-           p.Lida, p.IDUsuarioLeitura, p.DataLeitura, u.Nome AS NomeUsuario
-      FROM TbPublicacaoJU p
-      LEFT JOIN TbProcessoJJU j ON j.IDProcessoJ = p.IDProcesso
-      LEFT JOIN TbUsuarioJU u ON u.IDUsuario = p.IDUsuario
+    SELECT p.* FROM VwPublicacaoJU p
      WHERE p.IDProcesso = intIDProcesso
      ORDER BY p.Data DESC, p.IDPublicacao DESC;
 END$$

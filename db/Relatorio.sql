@@ -33,34 +33,32 @@ BEGIN
 END$$
 
 -- Correspondence sent to a user (iddestino; 0 = any user) in the period of sending
--- (1 = number, 2 = date sent, 3 = receiver's name).
+-- (1 = number, 2 = date sent, 3 = receiver's name); the sendings come from VwRemessaCJU
+-- (db/Correspondencia.sql).
 CREATE OR REPLACE PROCEDURE ju_RelatorioCorrespondencia(IN intIDPrefeitura INT, IN iddestino INT,
         IN dtinicial DATETIME, IN dtfinal DATETIME, IN intIDOrdem INT)
 BEGIN
     SELECT c.IDCorrespondencia, c.Especie, c.Numero, c.Data, c.Assunto, pt.Nome AS Remetente,
-           us.Nome AS Enviou, ud.Nome AS Destino, r.Providencia, r.DataEnvio, r.Recebido, r.DataRecebimento
-    FROM TbRemessaCJU r JOIN TbCorrespondenciaJU c ON c.IDCorrespondencia = r.IDCorrespondencia
+           r.NomeOrigem AS Enviou, r.NomeDestino AS Destino, r.Providencia, r.DataEnvio, r.Recebido, r.DataRecebimento
+    FROM VwRemessaCJU r JOIN TbCorrespondenciaJU c ON c.IDCorrespondencia = r.IDCorrespondencia
          LEFT JOIN TbParteJU pt ON pt.IDParte = c.IDRemetente
-         LEFT JOIN TbUsuarioJU us ON us.IDUsuario = r.IDUsuario
-         LEFT JOIN TbUsuarioJU ud ON ud.IDUsuario = r.IDDestino
     WHERE c.IDPrefeitura = intIDPrefeitura AND (iddestino = 0 OR r.IDDestino = iddestino)
       AND r.DataEnvio >= DATE(dtinicial) AND r.DataEnvio < DATE(dtfinal) + INTERVAL 1 DAY
-    ORDER BY CASE WHEN intIDOrdem = 3 THEN ud.Nome END, CASE WHEN intIDOrdem = 2 THEN r.DataEnvio END,
+    ORDER BY CASE WHEN intIDOrdem = 3 THEN r.NomeDestino END, CASE WHEN intIDOrdem = 2 THEN r.DataEnvio END,
              c.Numero, r.IDRemessa;
 END$$
 
 -- Precatorios selected by every filter given (numbers exactly, creditor's name, nature,
--- subject by part, paid-off 'SIM'/'NAO'), by order number; Credores lists the creditors.
+-- subject by part, paid-off 'SIM'/'NAO'), by order number; Credores lists the creditors
+-- (VwPrecatorioJU, db/ProcessoPrecatorio.sql).
 CREATE OR REPLACE PROCEDURE ju_RelatorioProcessoPrecatorio(IN intIDPrefeitura INT, IN strNumOrdem VARCHAR(20),
         IN strNumOrdemTrib VARCHAR(20), IN strNumProcJudic VARCHAR(20), IN strNumProcAdmin VARCHAR(20),
         IN strNome VARCHAR(100), IN strNatureza VARCHAR(50), IN strQuitado VARCHAR(3), IN strAssunto VARCHAR(100))
 BEGIN
     SELECT p.IDPrecatorio, p.NumOrdem, p.Natureza, p.NumOrdemTribunal, p.AnoOrdemTribunal, p.NumProcJudicial,
            p.AnoProcJudicial, p.NumProcAdmin, p.AnoProcAdmin, p.Data, p.Assunto, p.ValorCondenacao,
-           p.ValorRequisitado, p.ValorDevido, p.Quitado,
-           (SELECT GROUP_CONCAT(pt.Nome ORDER BY pt.Nome SEPARATOR ', ') FROM TbCredorPrecatorioJU c
-              JOIN TbParteJU pt ON pt.IDParte = c.IDParte WHERE c.IDPrecatorio = p.IDPrecatorio) AS Credores
-    FROM TbPrecatorioJU p
+           p.ValorRequisitado, p.ValorDevido, p.Quitado, p.Interessado AS Credores
+    FROM VwPrecatorioJU p
     WHERE p.IDPrefeitura = intIDPrefeitura
       AND (COALESCE(strNumOrdem, '') = '' OR p.NumOrdem = strNumOrdem)
       AND (COALESCE(strNumOrdemTrib, '') = '' OR p.NumOrdemTribunal = strNumOrdemTrib)
@@ -127,11 +125,11 @@ BEGIN
     ORDER BY CASE WHEN intIDOrdem = 2 THEN c.DataEnvio END, p.Ano, p.Numero, c.IDRemessa;
 END$$
 
--- SMS sendings recorded among the actions (Acao mentions SMS) in the period, by time.
+-- SMS sendings recorded among the actions (Acao mentions SMS) in the period, by time
+-- (VwAuditoriaJU, db/Auditoria.sql, as the next report).
 CREATE OR REPLACE PROCEDURE ju_RelatorioSMS(IN intIDPrefeitura INT, IN dtInicio DATETIME, IN dtFim DATETIME)
 BEGIN
-    SELECT a.IDAuditoria, a.DataHora, a.Acao, u.Login, u.Nome AS Usuario
-    FROM TbAuditoriaJU a LEFT JOIN TbUsuarioJU u ON u.IDUsuario = a.IDUsuario
+    SELECT a.IDAuditoria, a.DataHora, a.Acao, a.Login, a.Nome AS Usuario FROM VwAuditoriaJU a
     WHERE a.IDPrefeitura = intIDPrefeitura AND a.Acao LIKE '%SMS%'
       AND a.DataHora >= DATE(dtInicio) AND a.DataHora < DATE(dtFim) + INTERVAL 1 DAY
     ORDER BY a.DataHora, a.IDAuditoria;
@@ -158,11 +156,10 @@ END$$
 CREATE OR REPLACE PROCEDURE ju_RelatorioAcoesnoSistema(IN IntIdprefeitura INT, IN dataInicial DATETIME,
         IN dataFinal DATETIME, IN strLogin VARCHAR(100), IN intIDOrdem INT)
 BEGIN
-    SELECT a.IDAuditoria, a.DataHora, a.Acao, u.Login, u.Nome AS Usuario
-    FROM TbAuditoriaJU a LEFT JOIN TbUsuarioJU u ON u.IDUsuario = a.IDUsuario
-    WHERE a.IDPrefeitura = IntIdprefeitura AND (COALESCE(strLogin, '') = '' OR u.Login = strLogin)
+    SELECT a.IDAuditoria, a.DataHora, a.Acao, a.Login, a.Nome AS Usuario FROM VwAuditoriaJU a
+    WHERE a.IDPrefeitura = IntIdprefeitura AND (COALESCE(strLogin, '') = '' OR a.Login = strLogin)
       AND a.DataHora >= DATE(dataInicial) AND a.DataHora < DATE(dataFinal) + INTERVAL 1 DAY
-    ORDER BY CASE WHEN intIDOrdem = 2 THEN u.Login END, CASE WHEN intIDOrdem = 3 THEN a.Acao END,
+    ORDER BY CASE WHEN intIDOrdem = 2 THEN a.Login END, CASE WHEN intIDOrdem = 3 THEN a.Acao END,
              a.DataHora, a.IDAuditoria;
 END$$
 
@@ -326,23 +323,18 @@ END$$
 -- Judicial processes selected by every filter given: distribution period, the user's name, a
 -- defendant's (Tipo 2) and a plaintiff's (Tipo 1) name, the action (subject), forum, how the
 -- municipality takes part (PrefComo), a lawyer's name, classification and court (by part); by number.
+-- The names come from VwProcessoJJU (db/ProcessoJudicial.sql).
 CREATE OR REPLACE PROCEDURE ju_Relatorio22(IN IntIdPrefeitura INT, IN DtInicio DATETIME, IN usuario VARCHAR(100),
         IN requerido VARCHAR(100), IN requerente VARCHAR(100), IN tipoacao VARCHAR(250), IN forum VARCHAR(100),
         IN DtFinal DATETIME, IN PrefeituraRequerida VARCHAR(50), IN strAdvogado VARCHAR(100),
         IN strClassific VARCHAR(50), IN strVara VARCHAR(50))
 BEGIN
     SELECT p.IDProcessoJ, p.NumProc, p.DataDistrib, p.NomeForum, p.CartorioVara, p.Assunto, p.Classificacao,
-           p.PrefComo, p.Valor, u.Nome AS Usuario,
-           (SELECT GROUP_CONCAT(pt.Nome SEPARATOR ', ') FROM TbParteProcessoJU pp JOIN TbParteJU pt
-              ON pt.IDParte = pp.IDParte WHERE pp.IDProcessoJ = p.IDProcessoJ AND pp.Tipo = 1) AS Requerente,
-           (SELECT GROUP_CONCAT(pt.Nome SEPARATOR ', ') FROM TbParteProcessoJU pp JOIN TbParteJU pt
-              ON pt.IDParte = pp.IDParte WHERE pp.IDProcessoJ = p.IDProcessoJ AND pp.Tipo = 2) AS Requerido,
-           (SELECT GROUP_CONCAT(a.Nome SEPARATOR ', ') FROM TbAdvogadoProcessoJU ap JOIN TbAdvogadoJU a
-              ON a.IDAdvogado = ap.IDAdvogado WHERE ap.IDProcessoJ = p.IDProcessoJ) AS Advogados
-    FROM TbProcessoJJU p LEFT JOIN TbUsuarioJU u ON u.IDUsuario = p.IDUsuario
+           p.PrefComo, p.Valor, p.Usuario, p.Requerente, p.Requerido, p.Advogado AS Advogados
+    FROM VwProcessoJJU p
     WHERE p.IDPrefeitura = IntIdPrefeitura
       AND p.DataDistrib >= DATE(DtInicio) AND p.DataDistrib < DATE(DtFinal) + INTERVAL 1 DAY
-      AND (COALESCE(usuario, '') = '' OR u.Nome LIKE CONCAT('%', usuario, '%'))
+      AND (COALESCE(usuario, '') = '' OR p.Usuario LIKE CONCAT('%', usuario, '%'))
       AND (COALESCE(tipoacao, '') = '' OR p.Assunto LIKE CONCAT('%', tipoacao, '%'))
       AND (COALESCE(forum, '') = '' OR p.NomeForum LIKE CONCAT('%', forum, '%'))
       AND (COALESCE(PrefeituraRequerida, '') = '' OR p.PrefComo = PrefeituraRequerida)

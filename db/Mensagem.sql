@@ -19,9 +19,11 @@ END$$
 CREATE OR REPLACE PROCEDURE ju_ListarMensagemPorFiltro(IN intIDPrefeitura INT, IN strFiltro VARCHAR(2000))
 BEGIN
     SET @sql = tsql_rewrite(strFiltro);
-    PREPARE st FROM @sql;
-    EXECUTE st;
-    DEALLOCATE PREPARE st;
+    IF TRIM(COALESCE(@sql, '')) <> '' THEN
+        PREPARE st FROM @sql;
+        EXECUTE st;
+        DEALLOCATE PREPARE st;
+    END IF;
 END$$
 
 CREATE OR REPLACE PROCEDURE ju_PegaDadosMensagem(IN intIDMensagem INT)

@@ -6,10 +6,15 @@
 --        CONVERT(CHAR,Data,103)           ->  DATE_FORMAT(Data, '%d/%m/%Y')
 --   3. alias=column in a select list:
 --        SELECT Remetente=IDParte FROM    ->  SELECT IDParte AS Remetente FROM
--- Text inside string literals is never rewritten. The SQL Server stand-in (stubs/SqlServer) runs
--- SQL batches and sp_executesql statements through it; procedures that execute T-SQL text can too.
+--   4. a backslash inside a quoted literal, which T-SQL reads as itself and MariaDB as an escape
+--      (in a LIKE pattern, as an escape twice over):
+--        'C:\Pasta'                       ->  'C:\\Pasta'
+--        LIKE '%C:\Pasta%'                ->  LIKE '%C:\\\\Pasta%'
+-- Apart from 4, text inside string literals is never rewritten. The SQL Server stand-in
+-- (stubs/SqlServer) runs SQL batches and sp_executesql statements through it; procedures that
+-- execute T-SQL text can too.
 -- Patterns use POSIX classes rather than backslash escapes, so they read the same in any sql_mode
--- (the only backslashes are the \1 group references of the replacements).
+-- (the only backslashes are the \1 group references of the replacements; 4 uses CHAR(92)).
 DELIMITER $$
 
 CREATE OR REPLACE FUNCTION tsql_rewrite(s LONGTEXT) RETURNS LONGTEXT
@@ -22,7 +27,7 @@ BEGIN
     -- a balanced parenthesised group (recursive)
     DECLARE paren VARCHAR(100) DEFAULT '([(](?:[^''()]|''[^'']*''|(?-1))*[)])';
     DECLARE kw VARCHAR(200) DEFAULT '(?!(?:AND|OR|NOT|LIKE|IN|IS|NULL|SELECT|FROM|WHERE|ON|AS|BY|CASE|WHEN|THEN|ELSE|END)(?![[:alnum:]_]))';
-    DECLARE op, chain, pat, part, prev LONGTEXT;
+    DECLARE op, chain, pat, part, prev, done LONGTEXT;
     DECLARE pos, guard INT DEFAULT 0;
 
     IF s IS NULL THEN
@@ -61,6 +66,20 @@ BEGIN
         SET s = REGEXP_REPLACE(s, pat, '\\1\\4 AS \\3');
         SET guard = IF(s = prev, 100, guard + 1);
     END WHILE;
+
+    -- 4. each backslash inside a quoted literal doubled, literal by literal from the left; a LIKE
+    -- pattern's twice over, as MariaDB's LIKE reads a backslash as an escape again
+    IF LOCATE(CHAR(92), s) > 0 THEN
+        SET pat = CONCAT('(?i)(?:(?<![[:alnum:]_@#$])LIKE', sp, ')?', lit);
+        SET done = '', pos = REGEXP_INSTR(s, pat);
+        WHILE pos > 0 DO
+            SET part = REGEXP_SUBSTR(s, pat);
+            SET done = CONCAT(done, LEFT(s, pos - 1),
+                              REPLACE(part, CHAR(92), REPEAT(CHAR(92), IF(part REGEXP '^(?i)LIKE', 4, 2))));
+            SET s = SUBSTRING(s, pos + CHAR_LENGTH(part)), pos = REGEXP_INSTR(s, pat);
+        END WHILE;
+        SET s = CONCAT(done, s);
+    END IF;
 
     RETURN s;
 END$$

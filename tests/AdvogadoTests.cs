@@ -40,10 +40,10 @@ namespace ZALVERIX.Tests
         }
 
         [Fact]
-        public void R1_Advogado_InativadoSaiDasListasAtivasEDoTotal_FiltroPorPrefeituraEApostrofo()
+        public void R1_Advogado_InativadoSaiDasListasAtivasEDoTotal_FiltroPorPrefeituraApostrofoEBarra()
         {
             var a = new Advogado();
-            string nome = "D'Avila " + U();
+            string nome = "D'Avila C:\\Pasta\\" + U();
             int id = Novo(nome, "SP2");
             int antes = a.PegaTotalAdvogadosCadastrados(1);
             Assert.Single(Linhas(a.ListarAdvogadoPorFiltroNome(1, nome), id));

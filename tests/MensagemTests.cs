@@ -63,6 +63,8 @@ namespace ZALVERIX.Tests
             DsMensagemJU porRem = m.ListarMensagemPorFiltro(1, remetente, 3);
             Assert.Equal(ids, Ids(porRem));
             Assert.Equal(remetente, porRem.TbMensagemJU.Rows[0]["Remetente"]);
+            // another IDFiltro sends an empty text, which runs as nothing
+            Assert.Empty(m.ListarMensagemPorFiltro(1, g, 0).TbMensagemJU.Rows);
 
             m.ExcluirMensagem(ids[0]);
             Assert.Equal(new[] { ids[1] }, Ids(m.ListarMensagemPorFiltro(1, g, 1)));

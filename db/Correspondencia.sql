@@ -126,7 +126,7 @@ BEGIN
             strExpedirAviso, NOW(), 'NAO');
 END$$
 
-CREATE OR REPLACE PROCEDURE ju_AlterarCorrespondencia(IN intIDCorresp INT, IN intIDRemetente INT, IN strEspecie VARCHAR(20),
+CREATE OR REPLACE PROCEDURE ju_AlterarCorrespondencia(IN intIDCorresp INT, IN intIDRemetente INT, IN strEspecie VARCHAR(50),
         IN intNumero VARCHAR(50), IN dtDataDocto DATETIME, IN dtDataRecebimento DATETIME, IN strAssunto VARCHAR(250),
         IN strTemProc VARCHAR(5), IN strNumProc VARCHAR(50), IN strNossoNumero VARCHAR(20), IN intAnoProc INT,
         IN strAutor VARCHAR(250), IN strDestinatario VARCHAR(100), IN strDocInterno VARCHAR(3),

@@ -174,7 +174,7 @@ BEGIN
 END$$
 
 -- ListarProcessoJudicPorFiltro: the SELECT the class builds, run as given
-CREATE OR REPLACE PROCEDURE ju_ListarProcessoJudicialPorFiltros(IN intIDPrefeitura INT, IN strFiltro VARCHAR(250))
+CREATE OR REPLACE PROCEDURE ju_ListarProcessoJudicialPorFiltros(IN intIDPrefeitura INT, IN strFiltro VARCHAR(1000))
 BEGIN
     SET @sql = tsql_rewrite(strFiltro);
     PREPARE st FROM @sql;

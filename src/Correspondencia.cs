@@ -703,7 +703,7 @@ namespace ZALVERIX
             Comando.CommandType = CommandType.StoredProcedure;
               SqlParameter ParamCorresp= new SqlParameter("@intIDCorresp", SqlDbType.Int);
                 SqlParameter ParamRemetente= new SqlParameter("@intIDRemetente", SqlDbType.Int);
-                SqlParameter ParamEspecie= new SqlParameter("@strEspecie", SqlDbType.VarChar,20);
+                SqlParameter ParamEspecie= new SqlParameter("@strEspecie", SqlDbType.VarChar,50);
                 SqlParameter ParamNumero= new SqlParameter("@intNumero", SqlDbType.VarChar,50);
                 SqlParameter ParamData= new SqlParameter("@dtDataDocto", SqlDbType.DateTime);
                 SqlParameter ParamDataRec= new SqlParameter("@dtDataRecebimento", SqlDbType.DateTime);

@@ -24,7 +24,7 @@ namespace ZALVERIX
 
                 Byte[] ByteValor = System.Text.Encoding.UTF8.GetBytes(valor);
 
-                chave = System.Text.Encoding.UTF8.GetBytes(chaveCriptografia.Substring(0, 8));
+                byte[] chave = System.Text.Encoding.UTF8.GetBytes(chaveCriptografia.Substring(0, 8));
                 CryptoStream cs = new CryptoStream(ms, des.CreateEncryptor(chave, iv), CryptoStreamMode.Write);
                 cs.Write(ByteValor, 0, ByteValor.Length);
                 cs.FlushFinalBlock();
@@ -47,7 +47,7 @@ namespace ZALVERIX
 
                 ByteValor = Convert.FromBase64String(valor.Replace(" ", "+"));
 
-                chave = System.Text.Encoding.UTF8.GetBytes(chaveCriptografia.Substring(0, 8));
+                byte[] chave = System.Text.Encoding.UTF8.GetBytes(chaveCriptografia.Substring(0, 8));
 
                 CryptoStream cs = new CryptoStream(ms, des.CreateDecryptor(chave, iv), CryptoStreamMode.Write);
                 cs.Write(ByteValor, 0, ByteValor.Length);

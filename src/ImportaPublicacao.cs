@@ -252,8 +252,8 @@ namespace ZALVERIX
 
             paramAcao.Value = "S";
             // The dates are parsed with the current culture before the try block. An unparsable
-            // string therefore throws FormatException to the caller, even though every later
-            // failure in this method is swallowed below.
+            // string therefore throws FormatException to the caller; a later failure reaches the
+            // caller from the catch below.
             paramDtIni.Value = Convert.ToDateTime(DtInicio);
             paramDtFim.Value = Convert.ToDateTime(DtFim);
 
@@ -276,12 +276,11 @@ namespace ZALVERIX
                 ds.Tables["TbPublicacao"].EndLoadData();
                 return ds;
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-                // Any failure while opening or filling returns the dataset as it stands, which may
-                // hold no rows or only some of them. An empty period and a failed query look the
-                // same to the caller.
-                return ds;
+                // Any failure while opening or filling reaches the caller, so a failed query is
+                // not taken for an empty period.
+                throw new Exception(ex.Message);
             }
             finally
             {
@@ -294,7 +293,7 @@ namespace ZALVERIX
 
         /// <summary>
         /// Same query as ListarExportacaoPublicacaoDiego against another source database, with a
-        /// longer timeout. Failures return the dataset as it stands.
+        /// longer timeout. Failures reach the caller.
         /// </summary>
         public DsExportaPublicacao ListarExportacaoPublicacaoPatrickMilton(string DtInicio, string DtFim)
         {
@@ -330,9 +329,9 @@ namespace ZALVERIX
                 ds.Tables["TbPublicacao"].EndLoadData();
                 return ds;
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-                return ds;
+                throw new Exception(ex.Message);
             }
             finally
             {
@@ -344,8 +343,7 @@ namespace ZALVERIX
         }
 
         /// <summary>
-        /// Same query against a further source database. Failures return the dataset as it stands,
-        /// and only a date parse error reaches the caller.
+        /// Same query against a further source database. Failures reach the caller.
         /// </summary>
         public DsExportaPublicacao ListarExportacaoPublicacaoItapevi(string DtInicio, string DtFim)
         {
@@ -378,9 +376,9 @@ namespace ZALVERIX
                 ds.Tables["TbPublicacao"].EndLoadData();
                 return ds;
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-                return ds;
+                throw new Exception(ex.Message);
             }
             finally
             {
@@ -392,9 +390,9 @@ namespace ZALVERIX
         }
 
         /// <summary>
-        /// Same connection string and query as ListarExportacaoPublicacaoItapevi, but failures are
-        /// rethrown instead of being answered with a partial dataset. Callers can tell a failed
-        /// read from an empty period here.
+        /// Same connection string and query as ListarExportacaoPublicacaoItapevi. Failures are
+        /// rethrown instead of being answered with a partial dataset, so callers can tell a failed
+        /// read from an empty period.
         /// </summary>
         public DsExportaPublicacao ListarExportacaoPublicacaoItapevi1(string DtInicio, string DtFim)
         {
@@ -441,7 +439,7 @@ namespace ZALVERIX
         }
 
         /// <summary>
-        /// Same query against another source database. Failures return the dataset as it stands.
+        /// Same query against another source database. Failures reach the caller.
         /// </summary>
         public DsExportaPublicacao ListarExportacaoPublicacaoJandira(string DtInicio, string DtFim)
         {
@@ -469,14 +467,14 @@ namespace ZALVERIX
                 cn.Open();
                 da.SelectCommand = cmd;
                 // This variant fills without disabling constraints or calling BeginLoadData. A row
-                // that breaks the typed table's schema raises an error, and the catch below then
-                // returns the dataset as it stands.
+                // that breaks the typed table's schema raises an error, which the catch below
+                // passes on to the caller.
                 da.Fill(ds.TbPublicacao);
                 return ds;
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-                return ds;
+                throw new Exception(ex.Message);
             }
             finally
             {

@@ -122,7 +122,7 @@ namespace ZALVERIX
                 {
                 strSQL = "SELECT IDMensagem,TbMensagemJU.IDUsuario,Data,Assunto,Mensagem,Status,NomeDestino,Nome 'Remetente'";
                 strSQL += " FROM TbMensagemJU INNER JOIN TbUsuarioJU ON TbUsuarioJU.IDUsuario = TbMensagemJU.IDUsuario ";
-                strSQL = strSQL + " WHERE TbMensagemJU.IDUsuario IN (SELECT IDUsuario FROM TbUsuarioJU WHERE  Ativa = 'SIM' AND Nome LIKE '%" + FiltroSeguro + "%') ORDER BY IDMensagem DESC";
+                strSQL = strSQL + " WHERE TbMensagemJU.IDPrefeitura = " + IDPrefeitura.ToString() + " AND TbMensagemJU.IDUsuario IN (SELECT IDUsuario FROM TbUsuarioJU WHERE  Ativa = 'SIM' AND Nome LIKE '%" + FiltroSeguro + "%') ORDER BY IDMensagem DESC";
                 }
 
 

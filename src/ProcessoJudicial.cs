@@ -649,7 +649,7 @@ namespace ZALVERIX
                 System.Data.SqlClient.SqlCommand ListarProcesso = new System.Data.SqlClient.SqlCommand("ju_ListarProcessoJudicialPorFiltros", Conexao);
                 ListarProcesso.CommandType = CommandType.StoredProcedure;
                 System.Data.SqlClient.SqlParameter parIDPrefeitura = new System.Data.SqlClient.SqlParameter("@intIDPrefeitura", SqlDbType.Int);
-                System.Data.SqlClient.SqlParameter parFiltro = new System.Data.SqlClient.SqlParameter("@strFiltro", SqlDbType.VarChar, 250);
+                System.Data.SqlClient.SqlParameter parFiltro = new System.Data.SqlClient.SqlParameter("@strFiltro", SqlDbType.VarChar, 1000);
 
                 string Consulta = "SELECT * FROM TbProcessoJJU WHERE IDPrefeitura = " + IDPrefeitura.ToString() + " AND " + Filtro;
 

@@ -9,7 +9,8 @@ namespace ZALVERIX
         //Formata um número com duas casas decimais
         public static String Format(double d)
         {
-            return (Math.Floor(d * 100) / 100).ToString();
+            // Rounded to 9 places before the floor, so 0.29 * 100 (28.999... in binary) keeps its cent.
+            return (Math.Floor(Math.Round(d * 100, 9)) / 100).ToString("F2");
         }
 
         //Formata um número com a quantidade de casas decimais informada
@@ -17,8 +18,8 @@ namespace ZALVERIX
         {
             // The decimal count is turned into a scale factor: 3 becomes 1000, so 2.71828 gives
             // floor(2718.28)/1000 = 2.718.
-            casasDecimais = (int)Math.Pow(10, casasDecimais);
-            return (Math.Floor(d * casasDecimais) / casasDecimais).ToString();
+            int fator = (int)Math.Pow(10, casasDecimais);
+            return (Math.Floor(Math.Round(d * fator, 9)) / fator).ToString("F" + casasDecimais);
         }
 
         //CPF
@@ -26,7 +27,7 @@ namespace ZALVERIX
         {
             // Repeated-digit numbers pass the check-digit maths, so they are turned away
             // explicitly.
-            if (cpf.Length != 11 || cpf == "00000000000" || cpf == "11111111111" || cpf == "22222222222" || cpf == "33333333333" || cpf == "44444444444" || cpf == "55555555555" || cpf == "66666666666" || cpf == "77777777777" || cpf == "88888888888" || cpf == "99999999999")
+            if (cpf.Length != 11 || !ValidaNumero(cpf) || cpf == "00000000000" || cpf == "11111111111" || cpf == "22222222222" || cpf == "33333333333" || cpf == "44444444444" || cpf == "55555555555" || cpf == "66666666666" || cpf == "77777777777" || cpf == "88888888888" || cpf == "99999999999")
             {
                 return false;
             }
@@ -81,7 +82,8 @@ namespace ZALVERIX
         //CNPJ
         public bool ValidaCNPJ(String cnpj)
         {
-            if (cnpj.Length != 14)
+            // As in the CPF, repeated-digit numbers (all zeros passes the maths) are turned away.
+            if (cnpj.Length != 14 || !ValidaNumero(cnpj) || cnpj == new String(cnpj[0], 14))
             {
                 return false;
             }

@@ -26,7 +26,7 @@ namespace ZALVERIX.Tests
         public void CO1_RegistraNumeraEAlteraCorrespondencia()
         {
             var c = new Correspondencia();
-            string g = G(), esp = "Oficio " + g;
+            string g = G(), esp = "Oficio circular " + g;
             int u = NovoUsuario("Usuario " + g), p = NovaParte("Parte " + g);
             c.IncluirTipoDeDocumento(1, esp);
             int tipo = IDEspecie(esp), total = c.PegaTotalCorrespondenciasCadastradas(u);
@@ -43,6 +43,7 @@ namespace ZALVERIX.Tests
             c.AlterarCorrespondencia(id, p, esp, num.ToString(), "2024-05-12", "2024-05-13", "Alterado " + g, "SIM", "77", "NN2", 2024, "Autor", "Gabinete", "NAO", "Respondido", "");
             r = c.ListarCorrespondencia(1, id).TbCorrespondenciaJU.Rows[0];
             Assert.Equal("Alterado " + g, r["Assunto"]);
+            Assert.Equal(esp, r["Especie"]);
             Assert.Equal("Respondido", r["Andamento"]);
             Assert.Equal(id, c.PegaIDCorrespondencia(1, num));
             Assert.Equal(0, c.PegaIDCorrespondencia(1, -1));

@@ -92,6 +92,14 @@ namespace ZALVERIX.Tests
             Assert.Equal(new DateTime(2020, 4, 6), r["DataPublicacao"]);
             Assert.Equal("0001003-33.2020.8.26.0001", r["NumeroProcesso"]);
             Assert.Equal(3025, r["EdicaoDiario"]);
+
+            // a failed read (a date SQL Server cannot hold) reaches the caller, not an empty period
+            const string antes = "1700-03-01";
+            Assert.ThrowsAny<Exception>(() => ip.ListarExportacaoPublicacaoDiego(antes, fim));
+            Assert.ThrowsAny<Exception>(() => ip.ListarExportacaoPublicacaoPatrickMilton(antes, fim));
+            Assert.ThrowsAny<Exception>(() => ip.ListarExportacaoPublicacaoItapevi(antes, fim));
+            Assert.ThrowsAny<Exception>(() => ip.ListarExportacaoPublicacaoItapevi1(antes, fim));
+            Assert.ThrowsAny<Exception>(() => ip.ListarExportacaoPublicacaoJandira(antes, fim));
         }
     }
 }

@@ -9,8 +9,8 @@ namespace ZALVERIX.Tests
     {
         static string G() => Guid.NewGuid().ToString("N").Substring(0, 12);
 
-        static int NovoUsuario(string nome) =>
-            new Usuario().IncluirUsuario(1, "Administrador", "mg" + G(), "senha", nome, "Assessor", "", "", "", "", "", "", "", "", "", "SP", "", "", "", "", "", "", "SIM", "NAO", "NAO");
+        static int NovoUsuario(string nome, int prefeitura = 1) =>
+            new Usuario().IncluirUsuario(prefeitura, "Administrador", "mg" + G(), "senha", nome, "Assessor", "", "", "", "", "", "", "", "", "", "SP", "", "", "", "", "", "", "SIM", "NAO", "NAO");
 
         static int[] Ids(DsMensagemJU ds) => ds.TbMensagemJU.Rows.Cast<DataRow>().Select(r => Convert.ToInt32(r["IDMensagem"])).ToArray();
 
@@ -55,6 +55,8 @@ namespace ZALVERIX.Tests
             m.EnviarMensagem(1, de, para, "Assunto " + g, "texto 1");
             m.EnviarMensagem(1, de, para, "Outro " + g, "texto 2");
             int[] ids = Ids(m.ListarMensagem(de, 2));
+            // a namesake sender of another municipality
+            m.EnviarMensagem(2, NovoUsuario(remetente, 2), para, "Assunto " + g, "texto 3");
 
             Assert.Equal(ids, Ids(m.ListarMensagemPorFiltro(1, g, 1)));
             Assert.Equal(new[] { ids[1] }, Ids(m.ListarMensagemPorFiltro(1, "Assunto " + g, 1)));

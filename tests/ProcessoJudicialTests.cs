@@ -199,6 +199,10 @@ namespace ZALVERIX.Tests
             // the SELECT the class builds around the caller's filter
             Assert.Equal(new[] { b }, Ids(pj.ListarProcessoJudicPorFiltro(1, "NumProc = 'B" + u + "'")));
             Assert.Equal(new[] { c, b, a }, Ids(pj.ListarProcessoJudicPorFiltro(1, "Assunto LIKE '%" + u + "%' ORDER BY NumOrdem + 0")));
+            // a filter of several conditions, the statement past 250 characters
+            Assert.Equal(new[] { b }, Ids(pj.ListarProcessoJudicPorFiltro(1, "NumProc <> 'A" + u + "' AND NumProc <> 'C" + u +
+                "' AND Assunto = 'Assunto " + u + "' AND NomeForum = 'Forum " + u + "' AND NumOrdem = '9'" +
+                " AND DataDistrib >= '1999-02-04' AND DataDistrib < '1999-02-05' AND IDUsuario = " + usuario)));
 
             // Tipo: 0 every process, 1 in progress, 2 archived; ordered by our order number
             Assert.Equal(new[] { c, b, a }, Ids(pj.ListarRelatorioProcJudicPorUsuario(1, usuario, 0)));

@@ -19,6 +19,10 @@ namespace ZALVERIX.Tests
             Assert.True(v.ValidaEmail("ana@prefeitura.gov.br"));
             Assert.Equal((2.71).ToString(), Validar.Format(2.71828));
             Assert.Equal((2.718).ToString(), Validar.Format(2.71828, 3));
+            // the cents are kept (0.29 * 100 is 28.999... in binary) and always shown
+            Assert.Equal((0.29).ToString("F2"), Validar.Format(0.29));
+            Assert.Equal((1.5).ToString("F2"), Validar.Format(1.5));
+            Assert.Equal((1.15).ToString("F2"), Validar.Format(1.15, 2));
         }
 
         [Fact]

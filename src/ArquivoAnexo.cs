@@ -36,7 +36,7 @@ namespace ZALVERIX
             cmdSearch.Parameters.Add(parmIDTipo);
             cmdSearch.Parameters.Add(parmIDProcesso);
 
-            DsArquivoAnexo x = new DsArquivoAnexo();
+            DsArquivoAnexo ds = new DsArquivoAnexo();
             SqlDataAdapter da = new SqlDataAdapter();
 
             try
@@ -44,9 +44,9 @@ namespace ZALVERIX
                 cn.Open();
 
                 da.SelectCommand = cmdSearch;
-                da.Fill(x.TbArquivoAnexo);
+                da.Fill(ds.TbArquivoAnexo);
 
-                return x;
+                return ds;
             }
             catch (Exception erro)
             {

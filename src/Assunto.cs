@@ -144,7 +144,7 @@ namespace ZALVERIX
             SqlParameter parmStmt = new SqlParameter("@stmt", SqlDbType.NVarChar, -1);
             SqlParameter parmParams = new SqlParameter("@params", SqlDbType.NVarChar, -1);
             SqlParameter parmIDPrefeitura = new SqlParameter("@intIDPrefeitura", SqlDbType.Int);
-            SqlParameter parmIDAssunto = new SqlParameter("@strAssunto", SqlDbType.VarChar, 250);
+            SqlParameter parmStrAssunto = new SqlParameter("@strAssunto", SqlDbType.VarChar, 250);
 
             int idPrefeitura;
             // A null, empty or non-numeric IDPrefeitura leaves idPrefeitura at 0, and the query
@@ -156,14 +156,14 @@ namespace ZALVERIX
             // A null filter becomes an empty pattern, and '%' + '' + '%' matches every row of the
             // municipality whose Assunto is not NULL. A % or _ inside the filter still acts as a
             // wildcard. For example, "tax" matches "Property tax".
-            parmIDAssunto.Value = Assunto ?? "";
+            parmStrAssunto.Value = Assunto ?? "";
 
             cmdSearch.Parameters.Add(parmStmt);
             cmdSearch.Parameters.Add(parmParams);
             cmdSearch.Parameters.Add(parmIDPrefeitura);
-            cmdSearch.Parameters.Add(parmIDAssunto);
+            cmdSearch.Parameters.Add(parmStrAssunto);
 
-            DsAssuntoJU x = new DsAssuntoJU();
+            DsAssuntoJU ds = new DsAssuntoJU();
             SqlDataAdapter da = new SqlDataAdapter();
 
             try
@@ -176,16 +176,16 @@ namespace ZALVERIX
                 // loading. Rows that don't fit the typed table's keys or nullability are kept
                 // rather than aborting Fill. EndLoadData restores notifications and indexes, but
                 // EnforceConstraints stays false on the returned DataSet.
-                x.EnforceConstraints = false;
-                x.Tables["TbAssuntoJU"].BeginLoadData();
+                ds.EnforceConstraints = false;
+                ds.Tables["TbAssuntoJU"].BeginLoadData();
 
-                da.Fill(x.TbAssuntoJU);
+                da.Fill(ds.TbAssuntoJU);
 
-                x.Tables["TbAssuntoJU"].EndLoadData();
+                ds.Tables["TbAssuntoJU"].EndLoadData();
 
                 // The DataSet is disconnected, so it stays usable after finally closes the
                 // connection.
-                return x;
+                return ds;
             }
             catch (Exception erro)
             {
@@ -220,7 +220,7 @@ namespace ZALVERIX
             cmdSearch.Parameters.Add(parmIDPrefeitura);
             cmdSearch.Parameters.Add(parmIDAssunto);
 
-            DsAssuntoJU x = new DsAssuntoJU();
+            DsAssuntoJU ds = new DsAssuntoJU();
             SqlDataAdapter da = new SqlDataAdapter();
 
             try
@@ -229,14 +229,14 @@ namespace ZALVERIX
 
                 da.SelectCommand = cmdSearch;
 
-                x.EnforceConstraints = false;
-                x.Tables["TbAssuntoJU"].BeginLoadData();
+                ds.EnforceConstraints = false;
+                ds.Tables["TbAssuntoJU"].BeginLoadData();
 
-                da.Fill(x.TbAssuntoJU);
+                da.Fill(ds.TbAssuntoJU);
 
-                x.Tables["TbAssuntoJU"].EndLoadData();
+                ds.Tables["TbAssuntoJU"].EndLoadData();
 
-                return x;
+                return ds;
             }
             catch (Exception erro)
             {

@@ -79,14 +79,14 @@ namespace ZALVERIX
             SqlCommand cmdSearch = new SqlCommand("ju_ExcluirTodasAcoesEfetuadas", cn);
             cmdSearch.CommandType = CommandType.StoredProcedure;
 
-            SqlParameter parmIDAuditoria = new SqlParameter("@intIDPrefeitura", SqlDbType.Int);
+            SqlParameter parmIDPrefeitura = new SqlParameter("@intIDPrefeitura", SqlDbType.Int);
 
             // The string goes into an Int parameter and is converted only when the command
             // executes. Text that is not a whole number, such as "12a", fails there, nothing is
             // deleted, and the error surfaces as the rethrown Exception.
-            parmIDAuditoria.Value = Prefeitura;
+            parmIDPrefeitura.Value = Prefeitura;
 
-            cmdSearch.Parameters.Add(parmIDAuditoria);
+            cmdSearch.Parameters.Add(parmIDPrefeitura);
 
             try
             {
@@ -238,7 +238,7 @@ namespace ZALVERIX
             cmdSearch.Parameters.Add(parmDtFinal);
             cmdSearch.Parameters.Add(parmIDOrdenar);
 
-            DsAcoes x = new DsAcoes();
+            DsAcoes ds = new DsAcoes();
             SqlDataAdapter da = new SqlDataAdapter();
 
             try
@@ -250,16 +250,16 @@ namespace ZALVERIX
                 // Loading with constraints and index upkeep suspended keeps rows that don't match
                 // the typed TbAuditoriaJU schema instead of aborting Fill. EnforceConstraints
                 // remains false on the returned DataSet.
-                x.EnforceConstraints = false;
-                x.Tables["TbAuditoriaJU"].BeginLoadData();
+                ds.EnforceConstraints = false;
+                ds.Tables["TbAuditoriaJU"].BeginLoadData();
 
-                da.Fill(x.TbAuditoriaJU);
+                da.Fill(ds.TbAuditoriaJU);
 
-                x.Tables["TbAuditoriaJU"].EndLoadData();
+                ds.Tables["TbAuditoriaJU"].EndLoadData();
 
                 // The returned DataSet is disconnected and remains usable after finally closes the
                 // connection.
-                return x;
+                return ds;
             }
             catch (Exception erro)
             {
@@ -286,13 +286,13 @@ namespace ZALVERIX
             SqlCommand cmdSearch = new SqlCommand("JU_ListaAuditoriaProcesso_P1", cn);
             cmdSearch.CommandType = CommandType.StoredProcedure;
 
-            SqlParameter parmIDProcessoJ = new SqlParameter("@IntIdProcessoa", SqlDbType.Int);
+            SqlParameter parmIDProcessoA = new SqlParameter("@IntIdProcessoa", SqlDbType.Int);
 
-            parmIDProcessoJ.Value = IDProcessoA;
+            parmIDProcessoA.Value = IDProcessoA;
 
-            cmdSearch.Parameters.Add(parmIDProcessoJ);
+            cmdSearch.Parameters.Add(parmIDProcessoA);
 
-            DsAuditoria1 x = new DsAuditoria1();
+            DsAuditoria1 ds = new DsAuditoria1();
             SqlDataAdapter da = new SqlDataAdapter();
 
             try
@@ -303,14 +303,14 @@ namespace ZALVERIX
 
                 // Same suspended load as in ListarAcoesEfetuadas, so rows that break the
                 // DsAuditoria1 schema are kept rather than thrown.
-                x.EnforceConstraints = false;
-                x.Tables["TbAuditoria"].BeginLoadData();
+                ds.EnforceConstraints = false;
+                ds.Tables["TbAuditoria"].BeginLoadData();
 
-                da.Fill(x.TbAuditoria);
+                da.Fill(ds.TbAuditoria);
 
-                x.Tables["TbAuditoria"].EndLoadData();
+                ds.Tables["TbAuditoria"].EndLoadData();
 
-                return x;
+                return ds;
             }
             catch (Exception erro)
             {
@@ -343,7 +343,7 @@ namespace ZALVERIX
 
             cmdSearch.Parameters.Add(parmIDProcessoJ);
 
-            DsAuditoria2 x = new DsAuditoria2();
+            DsAuditoria2 ds = new DsAuditoria2();
             SqlDataAdapter da = new SqlDataAdapter();
 
             try
@@ -354,14 +354,14 @@ namespace ZALVERIX
 
                 // Suspended load, so rows that don't fit the DsAuditoria2 schema are kept rather
                 // than aborting Fill.
-                x.EnforceConstraints = false;
-                x.Tables["TbAuditoria"].BeginLoadData();
+                ds.EnforceConstraints = false;
+                ds.Tables["TbAuditoria"].BeginLoadData();
 
-                da.Fill(x.TbAuditoria);
+                da.Fill(ds.TbAuditoria);
 
-                x.Tables["TbAuditoria"].EndLoadData();
+                ds.Tables["TbAuditoria"].EndLoadData();
 
-                return x;
+                return ds;
             }
             catch (Exception erro)
             {
@@ -394,7 +394,7 @@ namespace ZALVERIX
 
             cmdSearch.Parameters.Add(parmIDAuditoria);
 
-            DsDetalhesAuditoria1 x = new DsDetalhesAuditoria1();
+            DsDetalhesAuditoria1 ds = new DsDetalhesAuditoria1();
             SqlDataAdapter da = new SqlDataAdapter();
 
             try
@@ -405,14 +405,14 @@ namespace ZALVERIX
 
                 // Suspended load. The judicial detail method below fills the same
                 // DsDetalhesAuditoria1 table without suspending it.
-                x.EnforceConstraints = false;
-                x.Tables["TbAuditoria"].BeginLoadData();
+                ds.EnforceConstraints = false;
+                ds.Tables["TbAuditoria"].BeginLoadData();
 
-                da.Fill(x.TbAuditoria);
+                da.Fill(ds.TbAuditoria);
 
-                x.Tables["TbAuditoria"].EndLoadData();
+                ds.Tables["TbAuditoria"].EndLoadData();
 
-                return x;
+                return ds;
             }
             catch (Exception erro)
             {
@@ -445,7 +445,7 @@ namespace ZALVERIX
 
             cmdSearch.Parameters.Add(parmIDAuditoria);
 
-            DsDetalhesAuditoria1 x = new DsDetalhesAuditoria1();
+            DsDetalhesAuditoria1 ds = new DsDetalhesAuditoria1();
             SqlDataAdapter da = new SqlDataAdapter();
 
             try
@@ -456,9 +456,9 @@ namespace ZALVERIX
                 // Fill runs with constraints enforced here. A row that breaks the
                 // DsDetalhesAuditoria1 schema throws, whereas the administrative variant would
                 // keep it.
-                da.Fill(x.TbAuditoria);
+                da.Fill(ds.TbAuditoria);
 
-                return x;
+                return ds;
             }
             catch (Exception erro)
             {
@@ -485,13 +485,13 @@ namespace ZALVERIX
             SqlCommand cmdSearch = new SqlCommand("JU_ListaAuditoriaProcesso_P3", cn);
             cmdSearch.CommandType = CommandType.StoredProcedure;
 
-            SqlParameter parmIDProcessoJ = new SqlParameter("@IntIdProcessoa", SqlDbType.Int);
+            SqlParameter parmIDProcessoA = new SqlParameter("@IntIdProcessoa", SqlDbType.Int);
 
-            parmIDProcessoJ.Value = IDProcessoA;
+            parmIDProcessoA.Value = IDProcessoA;
 
-            cmdSearch.Parameters.Add(parmIDProcessoJ);
+            cmdSearch.Parameters.Add(parmIDProcessoA);
 
-            DsDetalhesPartesAuditoria1 x = new DsDetalhesPartesAuditoria1();
+            DsDetalhesPartesAuditoria1 ds = new DsDetalhesPartesAuditoria1();
             SqlDataAdapter da = new SqlDataAdapter();
 
             try
@@ -501,9 +501,9 @@ namespace ZALVERIX
                 da.SelectCommand = cmdSearch;
                 // Constraints stay enforced during this Fill. A party row that doesn't fit
                 // TbPartes throws and is reported as the rethrown Exception.
-                da.Fill(x.TbPartes);
+                da.Fill(ds.TbPartes);
 
-                return x;
+                return ds;
             }
             catch (Exception erro)
             {

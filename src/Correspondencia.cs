@@ -202,23 +202,23 @@ namespace ZALVERIX
 
             Comando.CommandType = CommandType.StoredProcedure;
             SqlParameter ParamPref = new SqlParameter("@intIDPrefeitura", SqlDbType.Int);
-            SqlParameter ParamTipo = new SqlParameter("@intNumero", SqlDbType.Int);
-            SqlParameter ParamDocto = new SqlParameter("@intIDProcesso", SqlDbType.Int);
+            SqlParameter ParamNumero = new SqlParameter("@intNumero", SqlDbType.Int);
+            SqlParameter ParamRetorno = new SqlParameter("@intIDProcesso", SqlDbType.Int);
 
             ParamPref.Value = IDPrefeitura;
-            ParamTipo.Value = Numero;
+            ParamNumero.Value = Numero;
 
-            ParamDocto.Direction = ParameterDirection.Output;
+            ParamRetorno.Direction = ParameterDirection.Output;
 
             Comando.Parameters.Add(ParamPref);
-            Comando.Parameters.Add(ParamTipo);
-            Comando.Parameters.Add(ParamDocto);
+            Comando.Parameters.Add(ParamNumero);
+            Comando.Parameters.Add(ParamRetorno);
 
             try
             {
                 ConexaoBanco.Open();
                 Comando.ExecuteNonQuery();
-                return (Convert.ToInt32(ParamDocto.Value.ToString()));
+                return (Convert.ToInt32(ParamRetorno.Value.ToString()));
 
             }
             catch (Exception ex)

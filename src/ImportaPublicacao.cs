@@ -569,15 +569,15 @@ namespace ZALVERIX
             SqlConnection cn = new SqlConnection(C.StringConexao());
             SqlCommand cmd = new SqlCommand("ju_ListarTeorPublicacaoPorPeriodo", cn);
             cmd.CommandType = CommandType.StoredProcedure;
-            SqlParameter paramDetalhe = new SqlParameter("@intIDPrefeitura", SqlDbType.Int);
+            SqlParameter paramPrefeitura = new SqlParameter("@intIDPrefeitura", SqlDbType.Int);
             SqlParameter paramIni = new SqlParameter("@dtInicio", SqlDbType.DateTime);
             SqlParameter paramFim = new SqlParameter("@dtFim", SqlDbType.DateTime);
-            paramDetalhe.Value = IDPrefeitura;
+            paramPrefeitura.Value = IDPrefeitura;
             // Both bounds are parsed before the try block, so a malformed date escapes as
             // FormatException. Whether each bound is inclusive is decided by the procedure.
             paramIni.Value = Convert.ToDateTime(DtInicio);
             paramFim.Value = Convert.ToDateTime(DtFim);
-            cmd.Parameters.Add(paramDetalhe);
+            cmd.Parameters.Add(paramPrefeitura);
             cmd.Parameters.Add(paramIni);
             cmd.Parameters.Add(paramFim);
             DsDetalheArquivo ds = new DsDetalheArquivo();

@@ -22,19 +22,19 @@ namespace ZALVERIX
             the_SqlCommand.CommandType = CommandType.StoredProcedure;
 
             SqlParameter parIDMensagem = new SqlParameter("@intIDMensagem", SqlDbType.Int);
-            SqlParameter parJustificavel = new SqlParameter("@strMensagem", SqlDbType.VarChar, 2000);
+            SqlParameter parMensagem = new SqlParameter("@strMensagem", SqlDbType.VarChar, 2000);
 
             parIDMensagem.Value = IDMensagem;
-            parJustificavel.Direction = ParameterDirection.Output;
+            parMensagem.Direction = ParameterDirection.Output;
 
             the_SqlCommand.Parameters.Add(parIDMensagem);
-            the_SqlCommand.Parameters.Add(parJustificavel);
+            the_SqlCommand.Parameters.Add(parMensagem);
 
             try
             {
                 the_SqlConnection.Open();
                 the_SqlCommand.ExecuteNonQuery();
-                return parJustificavel.Value.ToString();
+                return parMensagem.Value.ToString();
             }
             catch (Exception ex)
             {

@@ -19,8 +19,8 @@ namespace ZALVERIX
             cmSQL.CommandType = CommandType.StoredProcedure;
 
             SqlParameter paramNome = new SqlParameter("@strNome", SqlDbType.VarChar, 250);
-            string strNome = "SELECT * FROM TbParteJU WHERE IDPrefeitura = " + IDPrefeitura + " AND Ativar = 'SIM' AND Nome LIKE '%" + (Parte ?? "").Replace("'", "''") + "%'";
-            paramNome.Value = strNome;
+            string strSQL = "SELECT * FROM TbParteJU WHERE IDPrefeitura = " + IDPrefeitura + " AND Ativar = 'SIM' AND Nome LIKE '%" + (Parte ?? "").Replace("'", "''") + "%'";
+            paramNome.Value = strSQL;
             cmSQL.Parameters.Add(paramNome);
 
             DsParteJU p = new DsParteJU();

@@ -50,21 +50,21 @@ namespace ZALVERIX
             {
                 Conexao objConexao = new Conexao();
                 System.Data.SqlClient.SqlConnection Conexao = new System.Data.SqlClient.SqlConnection(objConexao.StringConexao());
-                System.Data.SqlClient.SqlCommand AlterarStatus = new System.Data.SqlClient.SqlCommand("ju_PegaQtdadePrazoJudicial", Conexao);
-                AlterarStatus.CommandType = CommandType.StoredProcedure;
+                System.Data.SqlClient.SqlCommand Pegar = new System.Data.SqlClient.SqlCommand("ju_PegaQtdadePrazoJudicial", Conexao);
+                Pegar.CommandType = CommandType.StoredProcedure;
                 System.Data.SqlClient.SqlParameter parIDUsuario = new System.Data.SqlClient.SqlParameter("@intIDUsuario", SqlDbType.Int);
                 System.Data.SqlClient.SqlParameter outTotal = new System.Data.SqlClient.SqlParameter("@intTotal", SqlDbType.Int);
 
                 parIDUsuario.Value = IDUsuario;
                 outTotal.Direction = ParameterDirection.Output;
 
-                AlterarStatus.Parameters.Add(parIDUsuario);
-                AlterarStatus.Parameters.Add(outTotal);
+                Pegar.Parameters.Add(parIDUsuario);
+                Pegar.Parameters.Add(outTotal);
 
                 try
                 {
                     Conexao.Open();
-                    AlterarStatus.ExecuteNonQuery();
+                    Pegar.ExecuteNonQuery();
 
                     return Convert.ToInt32(outTotal.Value.ToString());
                 }
@@ -76,7 +76,7 @@ namespace ZALVERIX
                 {
                     Conexao.Close();
                     Conexao.Dispose();
-                    AlterarStatus.Dispose();
+                    Pegar.Dispose();
                 }
             }
 
@@ -477,15 +477,15 @@ namespace ZALVERIX
                 System.Data.SqlClient.SqlCommand PegaID = new System.Data.SqlClient.SqlCommand("ju_PegaIDForum", Conexao);
                 PegaID.CommandType = CommandType.StoredProcedure;
                 System.Data.SqlClient.SqlParameter parIDPrefeitura = new System.Data.SqlClient.SqlParameter("@intIDPrefeitura", SqlDbType.Int);
-                System.Data.SqlClient.SqlParameter parNums = new System.Data.SqlClient.SqlParameter("@strForum", SqlDbType.VarChar, 250);
+                System.Data.SqlClient.SqlParameter parForum = new System.Data.SqlClient.SqlParameter("@strForum", SqlDbType.VarChar, 250);
                 System.Data.SqlClient.SqlParameter parRetorno = new System.Data.SqlClient.SqlParameter("@intRetorno", SqlDbType.Int);
 
                 parIDPrefeitura.Value = IDPrefeitura;
-                parNums.Value = Forum;
+                parForum.Value = Forum;
                 parRetorno.Direction = ParameterDirection.Output;
 
                 PegaID.Parameters.Add(parIDPrefeitura);
-                PegaID.Parameters.Add(parNums);
+                PegaID.Parameters.Add(parForum);
                 PegaID.Parameters.Add(parRetorno);
 
                 try
@@ -1776,13 +1776,13 @@ namespace ZALVERIX
                 System.Data.SqlClient.SqlConnection Conexao = new System.Data.SqlClient.SqlConnection(objConexao.StringConexao());
                 System.Data.SqlClient.SqlCommand Alterar = new System.Data.SqlClient.SqlCommand("ju_AlterarPrognostico", Conexao);
                 Alterar.CommandType = CommandType.StoredProcedure;
-                System.Data.SqlClient.SqlParameter parIDP  = new System.Data.SqlClient.SqlParameter("@intIDPrognostico", SqlDbType.Int);
+                System.Data.SqlClient.SqlParameter parIDPrognostico = new System.Data.SqlClient.SqlParameter("@intIDPrognostico", SqlDbType.Int);
                 System.Data.SqlClient.SqlParameter parPrognostico = new System.Data.SqlClient.SqlParameter("@strPrognostico", SqlDbType.VarChar, 100);
 
-                parIDP.Value = IDPrognostico;
+                parIDPrognostico.Value = IDPrognostico;
                 parPrognostico.Value = Prognostico;
 
-                Alterar.Parameters.Add(parIDP);
+                Alterar.Parameters.Add(parIDPrognostico);
                 Alterar.Parameters.Add(parPrognostico);
 
                 try
@@ -1936,16 +1936,16 @@ namespace ZALVERIX
             {
                 Conexao objConexao = new Conexao();
                 System.Data.SqlClient.SqlConnection Conexao = new System.Data.SqlClient.SqlConnection(objConexao.StringConexao());
-                System.Data.SqlClient.SqlCommand ListarRito = new System.Data.SqlClient.SqlCommand("ju_ListarEvento", Conexao);
-                ListarRito.CommandType = CommandType.StoredProcedure;
+                System.Data.SqlClient.SqlCommand Listar = new System.Data.SqlClient.SqlCommand("ju_ListarEvento", Conexao);
+                Listar.CommandType = CommandType.StoredProcedure;
                 System.Data.SqlClient.SqlParameter parIDPrefeitura = new System.Data.SqlClient.SqlParameter("@intIDPrefeitura", SqlDbType.Int);
                 System.Data.SqlClient.SqlParameter parIDEvento = new System.Data.SqlClient.SqlParameter("@intIDEvento", SqlDbType.Int);
 
                 parIDPrefeitura.Value = IDPrefeitura;
                 parIDEvento.Value = IDEvento;
 
-                ListarRito.Parameters.Add(parIDPrefeitura);
-                ListarRito.Parameters.Add(parIDEvento);
+                Listar.Parameters.Add(parIDPrefeitura);
+                Listar.Parameters.Add(parIDEvento);
 
                 DsEvento ds = new DsEvento();
                 SqlDataAdapter Adapter = new SqlDataAdapter();
@@ -1954,7 +1954,7 @@ namespace ZALVERIX
                 {
 
                     Conexao.Open();
-                    Adapter.SelectCommand = ListarRito;
+                    Adapter.SelectCommand = Listar;
 
                     ds.EnforceConstraints = false;
                     ds.Tables["TbEvento"].BeginLoadData();
@@ -1971,7 +1971,7 @@ namespace ZALVERIX
                 {
                     Conexao.Close();
                     Conexao.Dispose();
-                    ListarRito.Dispose();
+                    Listar.Dispose();
                 }
             }
 
@@ -1979,16 +1979,16 @@ namespace ZALVERIX
             {
                 Conexao objConexao = new Conexao();
                 System.Data.SqlClient.SqlConnection Conexao = new System.Data.SqlClient.SqlConnection(objConexao.StringConexao());
-                System.Data.SqlClient.SqlCommand ListarRito = new System.Data.SqlClient.SqlCommand("ju_ListarPrognostico", Conexao);
-                ListarRito.CommandType = CommandType.StoredProcedure;
+                System.Data.SqlClient.SqlCommand Listar = new System.Data.SqlClient.SqlCommand("ju_ListarPrognostico", Conexao);
+                Listar.CommandType = CommandType.StoredProcedure;
                 System.Data.SqlClient.SqlParameter parIDPrefeitura = new System.Data.SqlClient.SqlParameter("@intIDPrefeitura", SqlDbType.Int);
                 System.Data.SqlClient.SqlParameter parIDPrognostico = new System.Data.SqlClient.SqlParameter("@intIDPrognostico", SqlDbType.Int);
 
                 parIDPrefeitura.Value = IDPrefeitura;
                 parIDPrognostico.Value = IDPrognostico;
 
-                ListarRito.Parameters.Add(parIDPrefeitura);
-                ListarRito.Parameters.Add(parIDPrognostico);
+                Listar.Parameters.Add(parIDPrefeitura);
+                Listar.Parameters.Add(parIDPrognostico);
 
                 DsPrognostico ds = new DsPrognostico();
                 SqlDataAdapter Adapter = new SqlDataAdapter();
@@ -1997,7 +1997,7 @@ namespace ZALVERIX
                 {
 
                     Conexao.Open();
-                    Adapter.SelectCommand = ListarRito;
+                    Adapter.SelectCommand = Listar;
 
                     ds.EnforceConstraints = false;
                     ds.Tables["TbPrognostico"].BeginLoadData();
@@ -2014,7 +2014,7 @@ namespace ZALVERIX
                 {
                     Conexao.Close();
                     Conexao.Dispose();
-                    ListarRito.Dispose();
+                    Listar.Dispose();
                 }
             }
 

@@ -134,7 +134,7 @@ namespace ZALVERIX
                 DaCorrespondencia.SelectCommand = Comando;
                 dsCorrespondencia.EnforceConstraints = false;
                 dsCorrespondencia.Tables["TbRemessaCJU"].BeginLoadData();
-                (DaCorrespondencia).Fill(dsCorrespondencia.TbRemessaCJU);
+                DaCorrespondencia.Fill(dsCorrespondencia.TbRemessaCJU);
                 dsCorrespondencia.Tables["TbRemessaCJU"].EndLoadData();
                 return (dsCorrespondencia);
             }
@@ -290,7 +290,7 @@ namespace ZALVERIX
                 DaCorrespondencia.SelectCommand = Comando;
                 dsCorrespondencia.EnforceConstraints = false;
                 dsCorrespondencia.Tables["TbRemessaCJU"].BeginLoadData();
-                (DaCorrespondencia).Fill(dsCorrespondencia.TbRemessaCJU);
+                DaCorrespondencia.Fill(dsCorrespondencia.TbRemessaCJU);
                 dsCorrespondencia.Tables["TbRemessaCJU"].EndLoadData();
                 return (dsCorrespondencia);
             }
@@ -367,7 +367,7 @@ namespace ZALVERIX
                 DaEspecie.SelectCommand = Comando;
                 dsEspecie.EnforceConstraints = false;
                 dsEspecie.Tables["TbEspecieDocJU"].BeginLoadData();
-                (DaEspecie).Fill(dsEspecie.TbEspecieDocJU);
+                DaEspecie.Fill(dsEspecie.TbEspecieDocJU);
                 dsEspecie.Tables["TbEspecieDocJU"].EndLoadData();
                 return (dsEspecie);
 
@@ -409,7 +409,7 @@ namespace ZALVERIX
                 DaCorrespondencia.SelectCommand = Comando;
                 dsCorrespondencia.EnforceConstraints = false;
                 dsCorrespondencia.Tables["TbCorrespondenciaJU"].BeginLoadData();
-                (DaCorrespondencia).Fill(dsCorrespondencia.TbCorrespondenciaJU);
+                DaCorrespondencia.Fill(dsCorrespondencia.TbCorrespondenciaJU);
                 dsCorrespondencia.Tables["TbCorrespondenciaJU"].EndLoadData();
                 return (dsCorrespondencia);
             }
@@ -448,7 +448,7 @@ namespace ZALVERIX
                 DaCorrespondencia.SelectCommand = Comando;
                 dsCorrespondencia.EnforceConstraints = false;
                 dsCorrespondencia.Tables["TbCorrespondenciaJU"].BeginLoadData();
-                (DaCorrespondencia).Fill(dsCorrespondencia.TbCorrespondenciaJU);
+                DaCorrespondencia.Fill(dsCorrespondencia.TbCorrespondenciaJU);
                 dsCorrespondencia.Tables["TbCorrespondenciaJU"].EndLoadData();
                 return (dsCorrespondencia);
             }
@@ -557,7 +557,7 @@ namespace ZALVERIX
                 DaCorrespondencia.SelectCommand = Comando;
                 dsCorrespondencia.EnforceConstraints = false;
                 dsCorrespondencia.Tables["TbCorrespondenciaJU"].BeginLoadData();
-                (DaCorrespondencia).Fill(dsCorrespondencia.TbCorrespondenciaJU);
+                DaCorrespondencia.Fill(dsCorrespondencia.TbCorrespondenciaJU);
                 dsCorrespondencia.Tables["TbCorrespondenciaJU"].EndLoadData();
                 return (dsCorrespondencia);
             }
@@ -600,7 +600,7 @@ namespace ZALVERIX
                 DaCorrespondencia.SelectCommand = Comando;
                 dsCorrespondencia.EnforceConstraints = false;
                 dsCorrespondencia.Tables["TbCorrespondenciaJU"].BeginLoadData();
-                (DaCorrespondencia).Fill(dsCorrespondencia.TbCorrespondenciaJU);
+                DaCorrespondencia.Fill(dsCorrespondencia.TbCorrespondenciaJU);
                 dsCorrespondencia.Tables["TbCorrespondenciaJU"].EndLoadData();
                 return (dsCorrespondencia);
             }

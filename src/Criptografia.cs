@@ -7,7 +7,6 @@ namespace ZALVERIX
 {
     public class Criptografia
     {
-        private static byte[] chave = { };
         private static byte[] iv = { 12, 34, 56, 78, 90, 102, 114, 126 };
 
         public Criptografia()
@@ -43,9 +42,7 @@ namespace ZALVERIX
             {
                 DESCryptoServiceProvider des = new DESCryptoServiceProvider();
                 MemoryStream ms = new MemoryStream();
-                Byte[] ByteValor = new Byte[valor.Length];
-
-                ByteValor = Convert.FromBase64String(valor.Replace(" ", "+"));
+                Byte[] ByteValor = Convert.FromBase64String(valor.Replace(" ", "+"));
 
                 byte[] chave = System.Text.Encoding.UTF8.GetBytes(chaveCriptografia.Substring(0, 8));
 

@@ -90,7 +90,7 @@ namespace ZALVERIX
             // The string goes into a DateTime parameter without conversion. SqlClient converts it
             // only when the command runs, so an unreadable date fails at ExecuteNonQuery, after
             // the connection is open, and comes back wrapped like any other error.
-            prmDtPgto.Value = (DtPgto);
+            prmDtPgto.Value = DtPgto;
             prmValorDep.Value = ValorDep;
             // A null string sets Value to null rather than DBNull.Value. SqlClient then omits the
             // parameter, so the procedure falls back to its default or fails for a missing
